@@ -67,7 +67,7 @@ namespace LANNOFEN.Contents {
 			/// Report path prefix; the report name is appended directly after the trailing slash,
 			/// so the slash must stay.
 			/// </summary>
-			public const String REPORTSERVER_URL = "http://203.0.113.10:2459/ReportServer/Pages/ReportViewer.aspx?/LANNOFEN/";
+			public static readonly String REPORTSERVER_URL = System.Configuration.ConfigurationManager.AppSettings["ReportServerUrl"] + "ReportServer/Pages/ReportViewer.aspx?/LANNOFEN/";
 			public const String REPORTSERVER_REPORTNAME = "allDataOnlyActive";
 
 			/// <summary>

@@ -1,5 +1,7 @@
 using LANNOFEN.Contents;
 using System;
+using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Web.SessionState;
@@ -215,4 +217,638 @@ namespace LANNOFEN.Models
         }
     }
 
+    /// <summary>
+    /// ModelsManager - справочники, списки в периоде и журнал
+    /// </summary>
+    public static partial class ModelsManager
+    {
+        #region Справочники
+
+        /// <summary>
+        /// Список месяцев
+        /// </summary>
+        public static List<MounthLine> GetMounthList()
+        {
+            List<MounthLine> fList = new List<MounthLine>();
+            using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+            {
+                var fCommand = new SqlCommand { Connection = fConnection, CommandText = KROSQLs.SelectAllMounthsSQL, CommandType = CommandType.Text };
+                fConnection.Open();
+                using (var fReader = fCommand.ExecuteReader())
+                {
+                    while (fReader.Read())
+                        fList.Add(new MounthLine(Convert.ToInt32(fReader["ID"]), fReader["MonthName"] != DBNull.Value ? (string)fReader["MonthName"] : string.Empty));
+                }
+            }
+            return fList;
+        }
+
+        /// <summary>
+        /// Список годов (ADesc - по убыванию)
+        /// </summary>
+        public static List<YearLine> GetYearList(bool ADesc)
+        {
+            List<YearLine> fList = new List<YearLine>();
+            using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+            {
+                var fCommand = new SqlCommand { Connection = fConnection, CommandText = ADesc ? KROSQLs.SelectAllYearsSQLDesc : KROSQLs.SelectAllYearsSQL, CommandType = CommandType.Text };
+                fConnection.Open();
+                using (var fReader = fCommand.ExecuteReader())
+                {
+                    while (fReader.Read())
+                        fList.Add(new YearLine(Convert.ToInt32(fReader["ID"]), fReader["YearName"] != DBNull.Value ? fReader["YearName"].ToString() : string.Empty));
+                }
+            }
+            return fList;
+        }
+
+        /// <summary>
+        /// Список подразделений (филиалов)
+        /// </summary>
+        public static List<DepartmentLine> GetDepartmentList()
+        {
+            using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+            {
+                var fCommand = new SqlCommand { Connection = fConnection, CommandText = KROSQLs.SelectAllDepartmentsSQL, CommandType = CommandType.Text };
+                return ReadDepartmentList(fCommand);
+            }
+        }
+
+        /// <summary>
+        /// Филиалы для отчета РЦКУ по пользователю, месяцу и году
+        /// </summary>
+        public static List<DepartmentLine> GetDepartmentListForRKCUReport(int AUserID, int AMonthID, int AYearID)
+        {
+            using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+            {
+                var fCommand = new SqlCommand { Connection = fConnection, CommandText = KROSQLs.GET_DEPARTMENTLIST_BY_USERID_MONTHID_YEARID_SP_NAME, CommandType = CommandType.StoredProcedure };
+                fCommand.Parameters.AddWithValue("@UserID", AUserID);
+                fCommand.Parameters.AddWithValue("@MonthID", AMonthID);
+                fCommand.Parameters.AddWithValue("@YearID", AYearID);
+                return ReadDepartmentList(fCommand);
+            }
+        }
+
+        private static List<DepartmentLine> ReadDepartmentList(SqlCommand ACommand)
+        {
+            List<DepartmentLine> fList = new List<DepartmentLine>();
+            ACommand.Connection.Open();
+            using (var fReader = ACommand.ExecuteReader())
+            {
+                while (fReader.Read())
+                    fList.Add(new DepartmentLine(Convert.ToInt32(fReader["ID"]), fReader["DepartmentName"] != DBNull.Value ? (string)fReader["DepartmentName"] : string.Empty, fReader["DepartmentSort"] != DBNull.Value ? (string)fReader["DepartmentSort"] : string.Empty, fReader["DepartmentCode"] != DBNull.Value ? (string)fReader["DepartmentCode"] : string.Empty, fReader["DepartmentCategory"] != DBNull.Value ? Convert.ToInt32(fReader["DepartmentCategory"]) : (int?)null));
+            }
+            return fList;
+        }
+
+        /// <summary>
+        /// Список типов отчета
+        /// </summary>
+        public static List<TypeLine> GetTypeList()
+        {
+            List<TypeLine> fList = new List<TypeLine>();
+            using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+            {
+                var fCommand = new SqlCommand { Connection = fConnection, CommandText = KROSQLs.SelectAllTypesSQL, CommandType = CommandType.Text };
+                fConnection.Open();
+                using (var fReader = fCommand.ExecuteReader())
+                {
+                    while (fReader.Read())
+                        fList.Add(new TypeLine(Convert.ToInt32(fReader["ID"]), fReader["ViewType"] != DBNull.Value ? (string)fReader["ViewType"] : string.Empty, fReader["ReportName"] != DBNull.Value ? (string)fReader["ReportName"] : string.Empty));
+                }
+            }
+            return fList;
+        }
+
+        /// <summary>
+        /// Список хозяйств (ADesc - по убыванию)
+        /// </summary>
+        public static List<FarmLine> GetFarmList(bool ADesc)
+        {
+            List<FarmLine> fList = new List<FarmLine>();
+            using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+            {
+                var fCommand = new SqlCommand { Connection = fConnection, CommandText = ADesc ? KROSQLs.SelectAllFarmSQLDesc : KROSQLs.SelectAllFarmSQL, CommandType = CommandType.Text };
+                fConnection.Open();
+                using (var fReader = fCommand.ExecuteReader())
+                {
+                    while (fReader.Read())
+                        fList.Add(new FarmLine(Convert.ToInt32(fReader["ID"]), fReader["FarmName"] != DBNull.Value ? (string)fReader["FarmName"] : string.Empty, fReader["FarmSort"] != DBNull.Value ? (string)fReader["FarmSort"] : string.Empty));
+                }
+            }
+            return fList;
+        }
+
+        /// <summary>
+        /// Список категорий показателей (ADesc - по убыванию)
+        /// </summary>
+        public static List<MetricCategoryLine> GetMetricCategoryList(bool ADesc)
+        {
+            List<MetricCategoryLine> fList = new List<MetricCategoryLine>();
+            using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+            {
+                var fCommand = new SqlCommand { Connection = fConnection, CommandText = ADesc ? KROSQLs.SelectAllMetricCategorySQLDesc : KROSQLs.SelectAllMetricCategorySQL, CommandType = CommandType.Text };
+                fConnection.Open();
+                using (var fReader = fCommand.ExecuteReader())
+                {
+                    while (fReader.Read())
+                        fList.Add(new MetricCategoryLine(Convert.ToInt32(fReader["ID"]), fReader["MetricCategoryName"] != DBNull.Value ? (string)fReader["MetricCategoryName"] : string.Empty));
+                }
+            }
+            return fList;
+        }
+
+        #endregion
+
+        #region Регионы, подразделения, показатели
+
+        /// <summary>
+        /// Список регионов (без ID = 1)
+        /// </summary>
+        public static List<RegionLine> GetRegionList()
+        {
+            List<RegionLine> fList = new List<RegionLine>();
+            using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+            {
+                var fCommand = new SqlCommand { Connection = fConnection, CommandText = KROSQLs.SelectAllRegionSQL, CommandType = CommandType.Text };
+                fConnection.Open();
+                using (var fReader = fCommand.ExecuteReader())
+                {
+                    while (fReader.Read())
+                        fList.Add(new RegionLine(Convert.ToInt32(fReader["ID"]), fReader["RegionName"] != DBNull.Value ? (string)fReader["RegionName"] : string.Empty, fReader["RegionCode"] != DBNull.Value ? (string)fReader["RegionCode"] : string.Empty, fReader["RegionSort"] != DBNull.Value ? (string)fReader["RegionSort"] : string.Empty));
+                }
+            }
+            return fList;
+        }
+
+        /// <summary>
+        /// Добавление региона
+        /// </summary>
+        public static bool InsertRegion(RegionLine ARegion)
+        {
+            return ExecuteRegion(ARegion, KROSQLs.INSERT_REGION_SP_NAME);
+        }
+
+        /// <summary>
+        /// Изменение региона
+        /// </summary>
+        public static bool UpdateRegionCheck(RegionLine ARegion)
+        {
+            return ExecuteRegion(ARegion, KROSQLs.UPDATE_REGION_SP_NAME);
+        }
+
+        private static bool ExecuteRegion(RegionLine ARegion, string ASPName)
+        {
+            bool fRez = false;
+            try
+            {
+                using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+                {
+                    var fCommand = new SqlCommand { Connection = fConnection, CommandText = ASPName, CommandType = CommandType.StoredProcedure };
+                    if (ARegion.RegionID > 0) fCommand.Parameters.AddWithValue("@RegionID", ARegion.RegionID);
+                    fCommand.Parameters.AddWithValue("@RegionName", ARegion.RegionName);
+                    fCommand.Parameters.AddWithValue("@RegionCode", ARegion.RegionCode);
+                    fCommand.Parameters.AddWithValue("@RegionSort", ARegion.RegionSort);
+                    fConnection.Open();
+                    if (ARegion.RegionID > 0) fCommand.ExecuteNonQuery(); else ARegion.SetRegionID(Convert.ToInt32(fCommand.ExecuteScalar()));
+                    fRez = true;
+                }
+            }
+            catch (SqlException)
+            {
+                fRez = false;
+            }
+            return fRez;
+        }
+
+        /// <summary>
+        /// Добавление подразделения
+        /// </summary>
+        public static bool InsertDepartment(DepartmentLine ADepartment)
+        {
+            return ExecuteDepartment(ADepartment, KROSQLs.INSERT_DEPARTMENT_SP_NAME);
+        }
+
+        /// <summary>
+        /// Изменение подразделения
+        /// </summary>
+        public static bool UpdateDepartmentCheck(DepartmentLine ADepartment)
+        {
+            return ExecuteDepartment(ADepartment, KROSQLs.UPDATE_DEPARTMENT_SP_NAME);
+        }
+
+        private static bool ExecuteDepartment(DepartmentLine ADepartment, string ASPName)
+        {
+            bool fRez = false;
+            try
+            {
+                using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+                {
+                    var fCommand = new SqlCommand { Connection = fConnection, CommandText = ASPName, CommandType = CommandType.StoredProcedure };
+                    if (ADepartment.DepartmentID > 0) fCommand.Parameters.AddWithValue("@DepartmentID", ADepartment.DepartmentID);
+                    fCommand.Parameters.AddWithValue("@DepartmentName", ADepartment.DepartmentName);
+                    fCommand.Parameters.AddWithValue("@DepartmentSort", ADepartment.DepartmentSort);
+                    fCommand.Parameters.AddWithValue("@DepartmentCode", ADepartment.DepartmentCode);
+                    fCommand.Parameters.AddWithValue("@DepartmentCategory", (object)ADepartment.DepartmentCategory ?? DBNull.Value);
+                    fConnection.Open();
+                    if (ADepartment.DepartmentID > 0) fCommand.ExecuteNonQuery(); else ADepartment.SetDepartmentID(Convert.ToInt32(fCommand.ExecuteScalar()));
+                    fRez = true;
+                }
+            }
+            catch (SqlException)
+            {
+                fRez = false;
+            }
+            return fRez;
+        }
+
+        /// <summary>
+        /// Список показателей (AWithoutCalcAndText - без расчетных и текстовых)
+        /// </summary>
+        public static List<MetricLine> GetMetricList(bool AWithoutCalcAndText)
+        {
+            List<MetricLine> fList = new List<MetricLine>();
+            using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+            {
+                var fCommand = new SqlCommand { Connection = fConnection, CommandText = AWithoutCalcAndText ? KROSQLs.SELECT_ALL_METRIC_WITHOUT_CALC_AND_TEXT_SP_NAME : KROSQLs.SELECT_ALL_METRIC_SP_NAME, CommandType = CommandType.StoredProcedure };
+                fConnection.Open();
+                using (var fReader = fCommand.ExecuteReader())
+                {
+                    while (fReader.Read())
+                        fList.Add(new MetricLine(Convert.ToInt32(fReader["ID"]), fReader["MetricName"] != DBNull.Value ? (string)fReader["MetricName"] : string.Empty, fReader["MetricSecondName"] != DBNull.Value ? (string)fReader["MetricSecondName"] : string.Empty, fReader["MetricCode"] != DBNull.Value ? (string)fReader["MetricCode"] : string.Empty, fReader["MetricSort"] != DBNull.Value ? (string)fReader["MetricSort"] : string.Empty, fReader["MetricScreenCode"] != DBNull.Value ? (string)fReader["MetricScreenCode"] : string.Empty, fReader["FarmID"] != DBNull.Value ? Convert.ToInt32(fReader["FarmID"]) : -1, fReader["FarmName"] != DBNull.Value ? (string)fReader["FarmName"] : string.Empty, fReader["FarmSort"] != DBNull.Value ? (string)fReader["FarmSort"] : string.Empty, fReader["MetricCategoryID"] != DBNull.Value ? Convert.ToInt32(fReader["MetricCategoryID"]) : -1, fReader["MetricCategoryName"] != DBNull.Value ? (string)fReader["MetricCategoryName"] : string.Empty, fReader["Flag"] != DBNull.Value ? Convert.ToInt64(fReader["Flag"]) : 0L));
+                }
+            }
+            return fList;
+        }
+
+        /// <summary>
+        /// Добавление показателя
+        /// </summary>
+        public static bool InsertMetric(MetricLine AMetric)
+        {
+            return ExecuteMetric(AMetric, KROSQLs.INSERT_METRIC_SP_NAME);
+        }
+
+        /// <summary>
+        /// Изменение показателя
+        /// </summary>
+        public static bool UpdateMetricCheck(MetricLine AMetric)
+        {
+            return ExecuteMetric(AMetric, KROSQLs.UPDATE_METRIC_BY_ID_SP_NAME);
+        }
+
+        private static bool ExecuteMetric(MetricLine AMetric, string ASPName)
+        {
+            bool fRez = false;
+            try
+            {
+                using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+                {
+                    var fCommand = new SqlCommand { Connection = fConnection, CommandText = ASPName, CommandType = CommandType.StoredProcedure };
+                    if (AMetric.MetricID > 0) fCommand.Parameters.AddWithValue("@MetricID", AMetric.MetricID);
+                    fCommand.Parameters.AddWithValue("@MetricName", AMetric.MetricName);
+                    fCommand.Parameters.AddWithValue("@MetricSecondName", AMetric.MetricSecondName);
+                    fCommand.Parameters.AddWithValue("@MetricCode", AMetric.MetricCode);
+                    fCommand.Parameters.AddWithValue("@MetricSort", AMetric.MetricSort);
+                    fCommand.Parameters.AddWithValue("@MetricScreenCode", AMetric.MetricScreenCode);
+                    fCommand.Parameters.AddWithValue("@FarmID", AMetric.MetricFarmID);
+                    fCommand.Parameters.AddWithValue("@MetricCategoryID", AMetric.MetricCategoryID);
+                    fCommand.Parameters.AddWithValue("@Flag", AMetric.Flag);
+                    fConnection.Open();
+                    if (AMetric.MetricID > 0) fCommand.ExecuteNonQuery(); else AMetric.SetMetricID(Convert.ToInt32(fCommand.ExecuteScalar()));
+                    fRez = true;
+                }
+            }
+            catch (SqlException)
+            {
+                fRez = false;
+            }
+            return fRez;
+        }
+
+        #endregion
+
+        #region Дирекции филиала в периоде (DepIncludeRegion)
+
+        /// <summary>
+        /// Все списки дирекций филиалов по периодам
+        /// </summary>
+        public static List<DepIncludeRegionLine> GetDepIncludeRegionList()
+        {
+            using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+            {
+                var fCommand = new SqlCommand { Connection = fConnection, CommandText = KROSQLs.SELECT_ALL_DEPARTMENT_PERIOD_INCLUDE_REGION_SP_NAME, CommandType = CommandType.StoredProcedure };
+                return ReadDepIncludeRegionList(fCommand);
+            }
+        }
+
+        /// <summary>
+        /// Списки дирекций филиалов, действующие на дату
+        /// </summary>
+        public static List<DepIncludeRegionLine> GetDepIncludeRegionByActualDate(DateTime AActualDate)
+        {
+            using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+            {
+                var fCommand = new SqlCommand { Connection = fConnection, CommandText = KROSQLs.SELECT_ALL_DEPARTMENT_PERIOD_INCLUDE_REGION_BY_ACTUALDATE_SP_NAME, CommandType = CommandType.StoredProcedure };
+                fCommand.Parameters.AddWithValue("@ActualDate", AActualDate);
+                return ReadDepIncludeRegionList(fCommand);
+            }
+        }
+
+        private static List<DepIncludeRegionLine> ReadDepIncludeRegionList(SqlCommand ACommand)
+        {
+            List<DepIncludeRegionLine> fList = new List<DepIncludeRegionLine>();
+            ACommand.Connection.Open();
+            using (var fReader = ACommand.ExecuteReader())
+            {
+                while (fReader.Read())
+                    fList.Add(new DepIncludeRegionLine(Convert.ToInt32(fReader["ID"]), Convert.ToInt32(fReader["DepartmentID"]), fReader["DepartmentName"] != DBNull.Value ? (string)fReader["DepartmentName"] : string.Empty, fReader["DepartmentSort"] != DBNull.Value ? (string)fReader["DepartmentSort"] : string.Empty, fReader["DepartmentCode"] != DBNull.Value ? (string)fReader["DepartmentCode"] : string.Empty, Convert.ToInt32(fReader["MounthID"]), fReader["MonthName"] != DBNull.Value ? (string)fReader["MonthName"] : string.Empty, Convert.ToInt32(fReader["YearID"]), fReader["YearName"] != DBNull.Value ? fReader["YearName"].ToString() : string.Empty, fReader["DateIn"] != DBNull.Value ? (DateTime)fReader["DateIn"] : DateTime.Today, fReader["Flag"] != DBNull.Value ? Convert.ToInt32(fReader["Flag"]) : 0));
+            }
+            return fList;
+        }
+
+        /// <summary>
+        /// Дирекции (регионы) списка филиала в периоде
+        /// </summary>
+        public static List<RegionDirectionInPeriodLine> GetRegionDirectionListByDepPerInclID(int ADepPerInclRegID)
+        {
+            using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+            {
+                var fCommand = new SqlCommand { Connection = fConnection, CommandText = KROSQLs.SELECT_ALL_REGION_DIRECTION_IN_PERIOD_BY_DEPPERINCLID_SP_NAME, CommandType = CommandType.StoredProcedure };
+                fCommand.Parameters.AddWithValue("@DepPerInclRegID", ADepPerInclRegID);
+                return ReadRegionDirectionList(fCommand);
+            }
+        }
+
+        /// <summary>
+        /// Дирекции (регионы) филиала из списка, действующего на дату
+        /// </summary>
+        public static List<RegionDirectionInPeriodLine> GetRegionDirectionListByDepartmentIDAndActualDate(int ADepartmentID, DateTime AActualDate)
+        {
+            using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+            {
+                var fCommand = new SqlCommand { Connection = fConnection, CommandText = KROSQLs.SELECT_ALL_REGION_DIRECTION_IN_PERIOD_BY_ACTUALDATE_AND_DEPARTAMENTID_SP_NAME, CommandType = CommandType.StoredProcedure };
+                fCommand.Parameters.AddWithValue("@ActualDate", AActualDate);
+                fCommand.Parameters.AddWithValue("@DepartmentID", ADepartmentID);
+                return ReadRegionDirectionList(fCommand);
+            }
+        }
+
+        private static List<RegionDirectionInPeriodLine> ReadRegionDirectionList(SqlCommand ACommand)
+        {
+            List<RegionDirectionInPeriodLine> fList = new List<RegionDirectionInPeriodLine>();
+            ACommand.Connection.Open();
+            using (var fReader = ACommand.ExecuteReader())
+            {
+                while (fReader.Read())
+                    fList.Add(new RegionDirectionInPeriodLine(Convert.ToInt32(fReader["ID"]), Convert.ToInt32(fReader["DepPerInclRegID"]), Convert.ToInt32(fReader["RegionID"]), fReader["RegionName"] != DBNull.Value ? (string)fReader["RegionName"] : string.Empty, fReader["RegionSort"] != DBNull.Value ? (string)fReader["RegionSort"] : string.Empty, fReader["RegionCode"] != DBNull.Value ? (string)fReader["RegionCode"] : string.Empty, fReader["RegionDirectionName"] != DBNull.Value ? (string)fReader["RegionDirectionName"] : string.Empty, fReader["Flag"] != DBNull.Value ? Convert.ToInt32(fReader["Flag"]) : 0));
+            }
+            return fList;
+        }
+
+        /// <summary>
+        /// Добавление списка дирекций филиала в периоде (SqlException с IX_DepPeriodIncludeRegion уходит вызывающему)
+        /// </summary>
+        public static bool InsertDepIncludeRegion(DepIncludeRegionLine ADepIncludeRegion, List<RegionDirectionInPeriodLine> ARegionDirectionList)
+        {
+            return ExecuteDepIncludeRegion(ADepIncludeRegion, ARegionDirectionList, KROSQLs.INSERT_DEPARTMENT_PERIOD_INCLUDE_REGION_SP_NAME);
+        }
+
+        /// <summary>
+        /// Изменение списка дирекций филиала в периоде (SqlException уходит вызывающему)
+        /// </summary>
+        public static bool UpdateDepIncludeRegionCheck(DepIncludeRegionLine ADepIncludeRegion, List<RegionDirectionInPeriodLine> ARegionDirectionList)
+        {
+            return ExecuteDepIncludeRegion(ADepIncludeRegion, ARegionDirectionList, KROSQLs.UPDATE_DEPARTMENT_PERIOD_INCLUDE_REGION_BY_ID_SP_NAME);
+        }
+
+        private static bool ExecuteDepIncludeRegion(DepIncludeRegionLine ADepIncludeRegion, List<RegionDirectionInPeriodLine> ARegionDirectionList, string ASPName)
+        {
+            using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+            {
+                var fCommand = new SqlCommand { Connection = fConnection, CommandText = ASPName, CommandType = CommandType.StoredProcedure };
+                if (ADepIncludeRegion.ID > 0) fCommand.Parameters.AddWithValue("@DepPerInclRegID", ADepIncludeRegion.ID);
+                fCommand.Parameters.AddWithValue("@DepartmentID", ADepIncludeRegion.DepartmentID);
+                fCommand.Parameters.AddWithValue("@MounthID", ADepIncludeRegion.MounthID);
+                fCommand.Parameters.AddWithValue("@YearID", ADepIncludeRegion.YearID);
+                fCommand.Parameters.AddWithValue("@DateIn", ADepIncludeRegion.DateIn);
+                fCommand.Parameters.AddWithValue("@Flag", ADepIncludeRegion.Flag);
+                fConnection.Open();
+                if (ADepIncludeRegion.ID > 0) fCommand.ExecuteNonQuery(); else ADepIncludeRegion.SetID(Convert.ToInt32(fCommand.ExecuteScalar()));
+                foreach (RegionDirectionInPeriodLine fLine in ARegionDirectionList)
+                {
+                    if (fLine.ID > 0)
+                    {
+                        fCommand = new SqlCommand { Connection = fConnection, CommandText = KROSQLs.UPDATE_REGION_DIRECTION_IN_PERIOD_BY_ID_SP_NAME, CommandType = CommandType.StoredProcedure };
+                        fCommand.Parameters.AddWithValue("@ID", fLine.ID);
+                    }
+                    else
+                    {
+                        fLine.DepPerInclRegID = ADepIncludeRegion.ID;
+                        fCommand = new SqlCommand { Connection = fConnection, CommandText = KROSQLs.INSERT_REGION_DIRECTION_IN_PERIOD_SP_NAME, CommandType = CommandType.StoredProcedure };
+                        fCommand.Parameters.AddWithValue("@DepPerInclRegID", fLine.DepPerInclRegID);
+                        fCommand.Parameters.AddWithValue("@RegionID", fLine.RegionID);
+                    }
+                    fCommand.Parameters.AddWithValue("@RegionDirectionName", fLine.RegionDirectionName ?? string.Empty);
+                    fCommand.Parameters.AddWithValue("@Flag", fLine.Flag);
+                    if (fLine.ID > 0) fCommand.ExecuteNonQuery(); else fLine.SetID(Convert.ToInt32(fCommand.ExecuteScalar()));
+                }
+            }
+            return true;
+        }
+
+        #endregion
+
+        #region Филиалы в периоде (DepListInPeriod)
+
+        /// <summary>
+        /// Все списки филиалов по периодам
+        /// </summary>
+        public static List<DepListInPeriodLine> GetDepListInPeriodList()
+        {
+            using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+            {
+                var fCommand = new SqlCommand { Connection = fConnection, CommandText = KROSQLs.SELECT_ALL_DEPLISTINPERIOD_SP_NAME, CommandType = CommandType.StoredProcedure };
+                return ReadDepListInPeriodList(fCommand);
+            }
+        }
+
+        /// <summary>
+        /// Список филиалов, действующий на дату
+        /// </summary>
+        public static List<DepListInPeriodLine> GetDepListInPeriodListByActualDate(DateTime AActualDate)
+        {
+            using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+            {
+                var fCommand = new SqlCommand { Connection = fConnection, CommandText = KROSQLs.SELECT_ALL_DEPLISTINPERIOD_BY_ACTUALDATE_SP_NAME, CommandType = CommandType.StoredProcedure };
+                fCommand.Parameters.AddWithValue("@ActualDate", AActualDate);
+                return ReadDepListInPeriodList(fCommand);
+            }
+        }
+
+        private static List<DepListInPeriodLine> ReadDepListInPeriodList(SqlCommand ACommand)
+        {
+            List<DepListInPeriodLine> fList = new List<DepListInPeriodLine>();
+            ACommand.Connection.Open();
+            using (var fReader = ACommand.ExecuteReader())
+            {
+                while (fReader.Read())
+                    fList.Add(new DepListInPeriodLine(Convert.ToInt32(fReader["ID"]), Convert.ToInt32(fReader["MounthID"]), fReader["MonthName"] != DBNull.Value ? (string)fReader["MonthName"] : string.Empty, Convert.ToInt32(fReader["YearID"]), fReader["YearName"] != DBNull.Value ? fReader["YearName"].ToString() : string.Empty, fReader["DateIn"] != DBNull.Value ? (DateTime)fReader["DateIn"] : DateTime.Today, fReader["Flag"] != DBNull.Value ? Convert.ToInt32(fReader["Flag"]) : 0));
+            }
+            return fList;
+        }
+
+        /// <summary>
+        /// Филиалы списка в периоде
+        /// </summary>
+        public static List<DepartmentIDInPeriodLine> GetDepartmentIDInPeriodByDepListInPeriodID(int ADepListInPeriodID)
+        {
+            using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+            {
+                var fCommand = new SqlCommand { Connection = fConnection, CommandText = KROSQLs.SELECT_ALL_DEPARTMENT_ID_IN_PERIOD_BY_DEPLISTPERIODID_SP_NAME, CommandType = CommandType.StoredProcedure };
+                fCommand.Parameters.AddWithValue("@DepListInPeriodID", ADepListInPeriodID);
+                return ReadDepartmentIDInPeriodList(fCommand);
+            }
+        }
+
+        /// <summary>
+        /// Филиалы списка, действующего на дату
+        /// </summary>
+        public static List<DepartmentIDInPeriodLine> GetDepartmentIDInPeriodListByActualDate(DateTime AActualDate)
+        {
+            using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+            {
+                var fCommand = new SqlCommand { Connection = fConnection, CommandText = KROSQLs.SELECT_ALL_DEPARTMENT_ID_IN_PERIOD_BY_ACTUALDATE_SP_NAME, CommandType = CommandType.StoredProcedure };
+                fCommand.Parameters.AddWithValue("@ActualDate", AActualDate);
+                return ReadDepartmentIDInPeriodList(fCommand);
+            }
+        }
+
+        private static List<DepartmentIDInPeriodLine> ReadDepartmentIDInPeriodList(SqlCommand ACommand)
+        {
+            List<DepartmentIDInPeriodLine> fList = new List<DepartmentIDInPeriodLine>();
+            ACommand.Connection.Open();
+            using (var fReader = ACommand.ExecuteReader())
+            {
+                while (fReader.Read())
+                    fList.Add(new DepartmentIDInPeriodLine(Convert.ToInt32(fReader["ID"]), Convert.ToInt32(fReader["DepListInPeriodID"]), Convert.ToInt32(fReader["DepartmentID"]), fReader["DepartmentName"] != DBNull.Value ? (string)fReader["DepartmentName"] : string.Empty, fReader["DepartmentSort"] != DBNull.Value ? (string)fReader["DepartmentSort"] : string.Empty, fReader["DepartmentCode"] != DBNull.Value ? (string)fReader["DepartmentCode"] : string.Empty, fReader["Flag"] != DBNull.Value ? Convert.ToInt32(fReader["Flag"]) : 0));
+            }
+            return fList;
+        }
+
+        /// <summary>
+        /// Добавление списка филиалов в периоде (SqlException с IX_DepListInPeriod уходит вызывающему)
+        /// </summary>
+        public static bool InsertDepListInPeriod(DepListInPeriodLine ADepListInPeriod, List<DepartmentIDInPeriodLine> ADepartmentIDInPeriodList)
+        {
+            return ExecuteDepListInPeriod(ADepListInPeriod, ADepartmentIDInPeriodList, KROSQLs.INSERT_DEPLISTINPERIOD_SP_NAME);
+        }
+
+        /// <summary>
+        /// Изменение списка филиалов в периоде (SqlException уходит вызывающему)
+        /// </summary>
+        public static bool UpdateDepListInPeriodCheck(DepListInPeriodLine ADepListInPeriod, List<DepartmentIDInPeriodLine> ADepartmentIDInPeriodList)
+        {
+            return ExecuteDepListInPeriod(ADepListInPeriod, ADepartmentIDInPeriodList, KROSQLs.UPDATE_DEPLISTINPERIOD_BY_ID_SP_NAME);
+        }
+
+        private static bool ExecuteDepListInPeriod(DepListInPeriodLine ADepListInPeriod, List<DepartmentIDInPeriodLine> ADepartmentIDInPeriodList, string ASPName)
+        {
+            using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+            {
+                var fCommand = new SqlCommand { Connection = fConnection, CommandText = ASPName, CommandType = CommandType.StoredProcedure };
+                if (ADepListInPeriod.ID > 0) fCommand.Parameters.AddWithValue("@DepListInPeriodID", ADepListInPeriod.ID);
+                fCommand.Parameters.AddWithValue("@MounthID", ADepListInPeriod.MounthID);
+                fCommand.Parameters.AddWithValue("@YearID", ADepListInPeriod.YearID);
+                fCommand.Parameters.AddWithValue("@DateIn", ADepListInPeriod.DateIn);
+                fCommand.Parameters.AddWithValue("@Flag", ADepListInPeriod.Flag);
+                fConnection.Open();
+                if (ADepListInPeriod.ID > 0) fCommand.ExecuteNonQuery(); else ADepListInPeriod.SetID(Convert.ToInt32(fCommand.ExecuteScalar()));
+                foreach (DepartmentIDInPeriodLine fLine in ADepartmentIDInPeriodList)
+                {
+                    if (fLine.ID > 0)
+                    {
+                        fCommand = new SqlCommand { Connection = fConnection, CommandText = KROSQLs.UPDATE_DEPARTMENT_ID_IN_PERIOD_BY_ID_SP_NAME, CommandType = CommandType.StoredProcedure };
+                        fCommand.Parameters.AddWithValue("@ID", fLine.ID);
+                    }
+                    else
+                    {
+                        fLine.DepListInPeriodID = ADepListInPeriod.ID;
+                        fCommand = new SqlCommand { Connection = fConnection, CommandText = KROSQLs.INSERT_DEPARTMENT_ID_IN_PERIOD_SP_NAME, CommandType = CommandType.StoredProcedure };
+                        fCommand.Parameters.AddWithValue("@DepListInPeriodID", fLine.DepListInPeriodID);
+                        fCommand.Parameters.AddWithValue("@DepartmentID", fLine.DepartmentID);
+                    }
+                    fCommand.Parameters.AddWithValue("@Flag", fLine.Flag);
+                    if (fLine.ID > 0) fCommand.ExecuteNonQuery(); else fLine.SetID(Convert.ToInt32(fCommand.ExecuteScalar()));
+                }
+            }
+            return true;
+        }
+
+        #endregion
+
+        #region Журнал
+
+        /// <summary>
+        /// Текст сообщения журнала: тип (индекс в lgTypeLogMessage) и сообщение
+        /// </summary>
+        public static string GetLogMessage(string AMessage, int AType)
+        {
+            return lgTypeLogMessage[AType] + " | " + AMessage;
+        }
+
+        /// <summary>
+        /// Запись в журнал (ATypeFlag: 1 - пользователи и справочники, 2 - сессии)
+        /// </summary>
+        public static void InsertLogOut(string AMessage, long ATypeFlag, int AUserID)
+        {
+            using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+            {
+                var fCommand = new SqlCommand { Connection = fConnection, CommandText = KROSQLs.INSERT_LOGUOT_SP_NAME, CommandType = CommandType.StoredProcedure };
+                fCommand.Parameters.AddWithValue("@Message", AMessage);
+                fCommand.Parameters.AddWithValue("@TypeFlag", ATypeFlag);
+                fCommand.Parameters.AddWithValue("@UserID", AUserID);
+                fConnection.Open();
+                fCommand.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>
+        /// Журнал за период с ABeginDate по AEndDate включительно (страница LogOuts)
+        /// </summary>
+        public static List<LogOutLine> GetLogOutList(DateTime ABeginDate, DateTime AEndDate)
+        {
+            List<LogOutLine> fList = new List<LogOutLine>();
+            using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+            {
+                var fCommand = new SqlCommand { Connection = fConnection, CommandText = KROSQLs.SELECT_ANY_LOG_MESSAGE_BY_DATE_SP_NAME, CommandType = CommandType.StoredProcedure };
+                fCommand.Parameters.Add("@BeginDate", SqlDbType.Date).Value = ABeginDate;
+                fCommand.Parameters.Add("@EndDate", SqlDbType.Date).Value = AEndDate;
+                fConnection.Open();
+                using (var fReader = fCommand.ExecuteReader())
+                {
+                    while (fReader.Read())
+                        fList.Add(new LogOutLine(Convert.ToInt64(fReader["ID"]), (DateTime)fReader["LogDate"], fReader["UserID"] != DBNull.Value ? Convert.ToInt32(fReader["UserID"]) : (int?)null, fReader["Family"] != DBNull.Value ? (string)fReader["Family"] : string.Empty, fReader["FirstName"] != DBNull.Value ? (string)fReader["FirstName"] : string.Empty, fReader["SecondName"] != DBNull.Value ? (string)fReader["SecondName"] : string.Empty, fReader["UserFlag"] != DBNull.Value ? Convert.ToInt64(fReader["UserFlag"]) : 0, fReader["RoleName"] != DBNull.Value ? (string)fReader["RoleName"] : string.Empty, fReader["DepartmentName"] != DBNull.Value ? (string)fReader["DepartmentName"] : string.Empty, Convert.ToInt64(fReader["TypeFlag"]), fReader["LogMessage"] != DBNull.Value ? (string)fReader["LogMessage"] : string.Empty));
+                }
+            }
+            return fList;
+        }
+
+        /// <summary>
+        /// Очистка журнала за период с ABeginDate по AEndDate включительно (страница LogOuts)
+        /// </summary>
+        public static void ClearLogOut(DateTime ABeginDate, DateTime AEndDate)
+        {
+            using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+            {
+                var fCommand = new SqlCommand { Connection = fConnection, CommandText = KROSQLs.CLEAR_LOGOUT_SP_NAME, CommandType = CommandType.StoredProcedure };
+                fCommand.Parameters.Add("@BeginDate", SqlDbType.Date).Value = ABeginDate;
+                fCommand.Parameters.Add("@EndDate", SqlDbType.Date).Value = AEndDate;
+                fConnection.Open();
+                fCommand.ExecuteNonQuery();
+            }
+        }
+
+        #endregion
+    }
 }

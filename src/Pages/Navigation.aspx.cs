@@ -127,7 +127,7 @@ namespace LANNOFEN.Pages
                 }
                 else if ((lUser.UserFlag & 4L) == 4L)
                 {
-                    Response.Redirect("http://203.0.113.10:2459/Reports/Pages/Folder.aspx?ItemPath=%2fLANNOFEN");
+                    Response.Redirect(System.Configuration.ConfigurationManager.AppSettings["ReportServerUrl"] + "Reports/Pages/Folder.aspx?ItemPath=%2fLANNOFEN");
                 }
 
             }

@@ -12,7 +12,6 @@ using System.Net.Security;
 using System.Configuration.Internal;
 using System.Drawing;
 using System.Drawing.Imaging;
-using LANNOFEN.Reports;
 using LANNOFEN.Models;
 using LANNOFEN.Contents;
 using LANNOFEN.Authentication;

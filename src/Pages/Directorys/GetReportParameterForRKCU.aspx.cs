@@ -95,7 +95,7 @@ namespace LANNOFEN.Pages.Directorys
                     // month and year.
                     if (lResultString.Length > 0)
                     {
-                        lResultString = "http://203.0.113.10:2459/ReportServer/Pages/ReportViewer.aspx?/LANNOFEN/allDataOnlyActive"
+                        lResultString = LANNOFEN.Contents.LANNOFENConstants.REPORTSERVER_URL + LANNOFEN.Contents.LANNOFENConstants.REPORTSERVER_REPORTNAME
                                                     + "&year=" + lYearValue.ToString()
                                                     + "&month=" + lMonthValue.ToString()
                                                     + "&departmentList=" + lResultString;

@@ -19,6 +19,8 @@ namespace LANNOFEN.Pages.ErrorPage
         /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
+            Exception lError = Session["ErrorException"] as Exception;
+            if (lError != null) lblResult.Text = Server.HtmlEncode(lError.Message);
         }
 
         #endregion
