@@ -284,5 +284,22 @@ namespace LANNOFEN.Authentication
             return fRez;
         }
 
+        // 5. Список ролей (страница ChangeUser)
+        public static List<RoleLine> GetRoleList()
+        {
+            List<RoleLine> fRoles = new List<RoleLine>();
+            using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
+            {
+                    var fCommand = new SqlCommand { Connection = fConnection, CommandText = KROSQLs.SelectAllRolesSQL, CommandType = CommandType.Text };
+                    fConnection.Open();
+                    using (var fReader = fCommand.ExecuteReader())
+                    {
+                        while (fReader.Read())
+                            fRoles.Add(new RoleLine(int.Parse(fReader["RoleID"].ToString()), fReader["RoleName"] != System.DBNull.Value ? (string)fReader["RoleName"] : string.Empty, fReader["Flag"] != System.DBNull.Value ? long.Parse(fReader["Flag"].ToString()) : 0));
+                    }
+            }
+            return fRoles;
+        }
+
     }
 }

@@ -833,13 +833,13 @@ namespace LANNOFEN.Pages
                     }
                     if (LRegion.Length > 0) LRegion = LRegion.Remove(0, 1);
 
-                    string LurlAllDataStr = "http://203.0.113.10:2459/ReportServer/Pages/ReportViewer.aspx?/LANNOFEN/allDataOnlyActive" +
+                    string LurlAllDataStr = LANNOFENConstants.REPORTSERVER_URL + LANNOFENConstants.REPORTSERVER_REPORTNAME +
                                         "&filialBalans=" + CheckedReportsParameterLine.DepartmentID.ToString() +
                                         "&year=" + CheckedReportsParameterLine.YearID.ToString() +
                                         "&month=" + CheckedReportsParameterLine.MonthID.ToString() +
                                         "&typeReport=" + CheckedReportsParameterLine.TypeID.ToString() +
                                         "&rc:Parameters=False";
-                    string LurlStr = "http://203.0.113.10:2459/ReportServer/Pages/ReportViewer.aspx?/LANNOFEN/allDataOnlyActive" +
+                    string LurlStr = LANNOFENConstants.REPORTSERVER_URL + LANNOFENConstants.REPORTSERVER_REPORTNAME +
                                         "&filialBalans=" + CheckedReportsParameterLine.DepartmentID.ToString() +
                                         "&year=" + CheckedReportsParameterLine.YearID.ToString() +
                                         "&month=" + CheckedReportsParameterLine.MonthID.ToString() +

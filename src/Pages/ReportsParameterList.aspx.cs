@@ -295,7 +295,7 @@ namespace LANNOFEN.Pages
 
                     // Report server parameters are built from the line's department, year, month
                     // and type. rc:Parameters=False hides the viewer's parameter pane.
-                    string lUrl = "http://203.0.113.10:2459/ReportServer/Pages/ReportViewer.aspx?/LANNOFEN/allDataOnlyActive&filialBalans=" + lReportsParameterLine.DepartmentID.ToString() + "&year=" + lReportsParameterLine.YearID.ToString() +
+                    string lUrl = LANNOFEN.Contents.LANNOFENConstants.REPORTSERVER_URL + LANNOFEN.Contents.LANNOFENConstants.REPORTSERVER_REPORTNAME + "&filialBalans=" + lReportsParameterLine.DepartmentID.ToString() + "&year=" + lReportsParameterLine.YearID.ToString() +
                         "&month=" + lReportsParameterLine.MonthID.ToString() + "&typeReport=" + lReportsParameterLine.TypeID.ToString() +
                         "&rc:Parameters=False";
 

@@ -187,6 +187,7 @@ namespace LANNOFEN.Pages.Admin
                             ModelsManager.InsertUserBalanceCheck(ubcl);
                     }
                 }
+                ButtonUndo_Click(sender, e); // перечитать права: вставленные строки получают свои ID
             }
         }
 
