@@ -236,11 +236,11 @@ namespace LANNOFEN.Pages.Directorys
             lblExecuteError.Visible = false;
 
             FChangeDepIncludeRegion.DepartmentID = int.Parse(ddlDepartment.SelectedValue);
-            FChangeDepIncludeRegion.DepartmentName = ddlDepartment.Text;
+            FChangeDepIncludeRegion.DepartmentName = ddlDepartment.SelectedItem.Text;
             FChangeDepIncludeRegion.MounthID = int.Parse(ddlMounth.SelectedValue);
-            FChangeDepIncludeRegion.MounthName = ddlMounth.Text;
+            FChangeDepIncludeRegion.MounthName = ddlMounth.SelectedItem.Text;
             FChangeDepIncludeRegion.YearID = int.Parse(ddlYear.SelectedValue);
-            FChangeDepIncludeRegion.YearName = ddlYear.Text;
+            FChangeDepIncludeRegion.YearName = ddlYear.SelectedItem.Text;
 
             // All three selections must have IDs above zero, otherwise nothing is saved and the
             // general error is shown.

@@ -229,11 +229,9 @@ namespace LANNOFEN.Pages.Directorys
             lblExecuteError.Visible = false;
 
             FChangeDepListInPeriod.MounthID = Int32.Parse(ddlMounth.SelectedValue);
-            // DropDownList.Text returns the selected value, not the display text, so the name
-            // fields hold IDs.
-            FChangeDepListInPeriod.MounthName = ddlMounth.Text;
+            FChangeDepListInPeriod.MounthName = ddlMounth.SelectedItem.Text;
             FChangeDepListInPeriod.YearID = Int32.Parse(ddlYear.SelectedValue);
-            FChangeDepListInPeriod.YearName = ddlYear.Text;
+            FChangeDepListInPeriod.YearName = ddlYear.SelectedItem.Text;
             
             if (FChangeDepListInPeriod.MounthID > 0 && FChangeDepListInPeriod.YearID > 0)
             {
