@@ -301,9 +301,9 @@ namespace LANNOFEN.Pages.Directorys
 
             lblExecuteError.Visible = false;
             FChangeMetricListInPeriod.MounthID = int.Parse(ddlMounth.SelectedValue);
-            FChangeMetricListInPeriod.MounthName = ddlMounth.Text;
+            FChangeMetricListInPeriod.MounthName = ddlMounth.SelectedItem.Text;
             FChangeMetricListInPeriod.YearID = int.Parse(ddlYear.SelectedValue);
-            FChangeMetricListInPeriod.YearName = ddlYear.Text;
+            FChangeMetricListInPeriod.YearName = ddlYear.SelectedItem.Text;
 
             if ((FChangeMetricListInPeriod.MounthID > 0) &&
                 (FChangeMetricListInPeriod.YearID > 0))
@@ -389,10 +389,9 @@ namespace LANNOFEN.Pages.Directorys
                         
                         try
                         {
-                            // Formulas are copied from the set the rows were taken from. First()
-                            // throws when that list is empty, and the outer catch then shows the
-                            // general update error.
-                            List<MetricFunctionLine> lMetricFunctionLineList = ModelsManager.GetMetricFunctionListByMetricListInPeriodID(FOldMetricIDInPeriodList.First().MetricListInPeriodID);                                                       
+                            // Formulas are copied from the set the rows were taken from; the first
+                            // set of all has none to copy.
+                            List<MetricFunctionLine> lMetricFunctionLineList = ModelsManager.GetMetricFunctionListByMetricListInPeriodID(FOldMetricIDInPeriodList.Count > 0 ? FOldMetricIDInPeriodList.First().MetricListInPeriodID : -1);                                                       
 
                             lExecuteOk = ModelsManager.InsertMetricListInPeriod(FChangeMetricListInPeriod,
                                                                                  FActualMetricIDInPeriodList, lMetricFunctionLineList);
@@ -425,6 +424,7 @@ namespace LANNOFEN.Pages.Directorys
 
                 if (lExecuteOk)
                 {
+                    ModelsManager.AddChangeMetricListInPeriodLineInSession(Session, FChangeMetricListInPeriod);
                     if (lCountMetricListInPeriod > 0)
                     {
                         // The number passed to GetLogMessage differs by outcome: 3 for an update,
