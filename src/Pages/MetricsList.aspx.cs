@@ -59,6 +59,12 @@ namespace LANNOFEN.Pages
                     listitem.Selected = true;
                 }
             }
+            else
+            {
+                // the region lists are fields of this request: a postback loads them again, or the grid comes out empty
+                FDinamicRegionReportList = ModelsManager.GetReportRegionList(CheckedReportsParameterLine.ReportParameterID, AuthenticationManager.GetAuthenticationUserModel(Session).ID, false);
+                FCheckedDinamicRegionBlockReportList = ModelsManager.GetReportBlockRegionList(CheckedReportsParameterLine.ReportParameterID);
+            }
 
             setCheckedDinamicRegionReportList();
             GetDinamicMetricReportList();

@@ -86,11 +86,13 @@ namespace LANNOFEN.Pages.Directorys
                 FCreatedHeader = true;
             }
             // Rows inserted into the header grid by hand are not restored on a postback, so they
-            // are rebuilt here on each postback. The sender passed in is not used by the method.
+            // are rebuilt here on each postback by binding the header grid again (its DataBound
+            // handler adds them; on Mono the grid has no HeaderRow on a postback until it is bound).
             if (!FCreatedHeader)
             {
                 // Если шапка была почему-то удалена, то делаем попытку создать ее снова
-                gvGridBlokReportsParameterHistoryHeader_DataBound(gvBlokReportsParameterHistoryList, null);
+                gvGridBlokReportsParameterHistoryHeader.DataSource = FBlockReportParameterHistoryLineEmty;
+                gvGridBlokReportsParameterHistoryHeader.DataBind();
             }
             // Runs on every load, before postback click events are raised, so the dynamically
             // wired handler on btnFive is already attached when its click is processed.
@@ -151,6 +153,7 @@ namespace LANNOFEN.Pages.Directorys
                 if (lSt.Length > 0)
                 {
                     lblCheck.Text = LANNOFENConstants.lgReportCheckTitle + lSt;
+                    lblCheck.Visible = true;
                 }
                 else
                 {
