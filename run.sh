@@ -42,10 +42,10 @@ start() {
     new=1
   fi
   mariadbd --no-defaults --datadir="$RUN/mysql" --socket="$RUN/mysql.sock" --port=$DB_PORT --bind-address=127.0.0.1 \
-    --user=root --pid-file="$RUN/mariadb.pid" --character-set-server=utf8mb4 --collation-server=utf8mb4_unicode_ci >"$RUN/mariadb.log" 2>&1 &
+    --user=root --pid-file="$RUN/mariadb.pid" --character-set-server=utf8mb4 >"$RUN/mariadb.log" 2>&1 &
   wait_port $DB_PORT
   if [ -n "$new" ]; then
-    mariadb --socket="$RUN/mysql.sock" -uroot -e "CREATE DATABASE LANNOFEN CHARACTER SET utf8mb4 COLLATE utf8mb4_unicode_ci;
+    mariadb --socket="$RUN/mysql.sock" -uroot -e "CREATE DATABASE LANNOFEN CHARACTER SET utf8mb4;
       CREATE USER 'lannofen'@'127.0.0.1' IDENTIFIED BY 'lannofen'; GRANT ALL ON LANNOFEN.* TO 'lannofen'@'127.0.0.1';"
     for f in db/*.sql; do mariadb --socket="$RUN/mysql.sock" -uroot --default-character-set=utf8mb4 LANNOFEN <"$f"; done
   fi
@@ -65,11 +65,12 @@ start() {
 stop() {
   for p in nginx fastcgi reportserver sqlserver mariadb; do
     if [ -f "$RUN/$p.pid" ]; then
-      kill "$(cat "$RUN/$p.pid")" 2>/dev/null || true
+      local pid; pid=$(cat "$RUN/$p.pid")
+      kill "$pid" 2>/dev/null || true
+      for _ in $(seq 1 100); do kill -0 "$pid" 2>/dev/null || break; sleep 0.2; done  # e.g. MariaDB frees its data folder
       rm -f "$RUN/$p.pid"
     fi
   done
-  sleep 1
 }
 
 case "${1:-}" in

@@ -218,16 +218,6 @@ CREATE TABLE UsersBalanceCheck (
   CONSTRAINT FK_UsersBalanceCheck_Region FOREIGN KEY (RegionID) REFERENCES Region (ID)
 );
 
-CREATE TABLE UsersArtistCheck (
-  ID INT AUTO_INCREMENT PRIMARY KEY,
-  UserID INT NOT NULL,
-  RegionID INT NOT NULL,
-  Flag INT NOT NULL DEFAULT 0,
-  CONSTRAINT UQ_UsersArtistCheck UNIQUE (UserID, RegionID),
-  CONSTRAINT FK_UsersArtistCheck_User FOREIGN KEY (UserID) REFERENCES Users (UserID),
-  CONSTRAINT FK_UsersArtistCheck_Region FOREIGN KEY (RegionID) REFERENCES Region (ID)
-);
-
 -- Report sign-off
 CREATE TABLE BlockReportParameter (
   ID INT AUTO_INCREMENT PRIMARY KEY,

@@ -64,21 +64,6 @@ BEGIN
   SELECT U.UserID FROM Users AS U WHERE U.UserID = LAST_INSERT_ID();
 END //
 
--- New user with role and department given by name; returns the new UserID (INT).
-CREATE PROCEDURE InsertUserByStringForentKey(IN Family VARCHAR(100), IN FirstName VARCHAR(100), IN SecondName VARCHAR(100),
-  IN UserOfficeName VARCHAR(255), IN UserEMail VARCHAR(100), IN UserPhone VARCHAR(50),
-  IN UserName VARCHAR(50), IN UserPassword VARCHAR(50), IN UserRoleName VARCHAR(50), IN UserDepartmentName VARCHAR(255),
-  IN UserFlag INT, IN DatePassword DATE)
-BEGIN
-  INSERT INTO Users (Family, FirstName, SecondName, UserName, UserPassword, UserRoleID, UserDepartmentID,
-                     OfficeName, EMail, Phone, UserFlag, DatePassword, IsDeleted)
-  VALUES (Family, FirstName, SecondName, UserName, UserPassword,
-          (SELECT MIN(R.RoleID) FROM Roles AS R WHERE R.RoleName = UserRoleName),
-          (SELECT MIN(D.ID) FROM Department AS D WHERE D.DepartmentName = UserDepartmentName),
-          UserOfficeName, UserEMail, UserPhone, COALESCE(UserFlag, 0), DatePassword, 0);
-  SELECT U.UserID FROM Users AS U WHERE U.UserID = LAST_INSERT_ID();
-END //
-
 -- Change a user, role and department given by ID.
 CREATE PROCEDURE UpdateUserByIntegerForentKey(IN UserID INT, IN Family VARCHAR(100), IN FirstName VARCHAR(100), IN SecondName VARCHAR(100),
   IN UserOfficeName VARCHAR(255), IN UserEMail VARCHAR(100), IN UserPhone VARCHAR(50),
@@ -90,22 +75,6 @@ BEGIN
       U.OfficeName = UserOfficeName, U.EMail = UserEMail, U.Phone = UserPhone,
       U.UserName = UserName, U.UserPassword = UserPassword,
       U.UserRoleID = UserRoleID, U.UserDepartmentID = UserDepartmentID,
-      U.UserFlag = COALESCE(UserFlag, 0), U.DatePassword = DatePassword
-  WHERE U.UserID = UserID;
-END //
-
--- Change a user, role and department given by name.
-CREATE PROCEDURE UpdateUserByStringForentKey(IN UserID INT, IN Family VARCHAR(100), IN FirstName VARCHAR(100), IN SecondName VARCHAR(100),
-  IN UserOfficeName VARCHAR(255), IN UserEMail VARCHAR(100), IN UserPhone VARCHAR(50),
-  IN UserName VARCHAR(50), IN UserPassword VARCHAR(50), IN UserRoleName VARCHAR(50), IN UserDepartmentName VARCHAR(255),
-  IN UserFlag INT, IN DatePassword DATE)
-BEGIN
-  UPDATE Users AS U
-  SET U.Family = Family, U.FirstName = FirstName, U.SecondName = SecondName,
-      U.OfficeName = UserOfficeName, U.EMail = UserEMail, U.Phone = UserPhone,
-      U.UserName = UserName, U.UserPassword = UserPassword,
-      U.UserRoleID = (SELECT MIN(R.RoleID) FROM Roles AS R WHERE R.RoleName = UserRoleName),
-      U.UserDepartmentID = (SELECT MIN(D.ID) FROM Department AS D WHERE D.DepartmentName = UserDepartmentName),
       U.UserFlag = COALESCE(UserFlag, 0), U.DatePassword = DatePassword
   WHERE U.UserID = UserID;
 END //

@@ -32,7 +32,7 @@ BEGIN
   ORDER BY Y.YearName DESC, L.MounthID DESC;
 END //
 
--- Only the list in force on ActualDate and the lists after it.
+-- Only the list in force on ActualDate.
 CREATE PROCEDURE SelectAllMetricListInPeriodByActualDate(IN ActualDate DATE)
 BEGIN
   SELECT L.ID, L.MounthID, M.MonthName, L.YearID, Y.YearName,
@@ -40,7 +40,7 @@ BEGIN
   FROM MetricListInPeriod AS L
   JOIN MonthName AS M ON M.ID = L.MounthID
   JOIN YearName AS Y ON Y.ID = L.YearID
-  WHERE DATEFROMPARTS(Y.YearName, L.MounthID, 1) >=
+  WHERE DATEFROMPARTS(Y.YearName, L.MounthID, 1) =
         COALESCE((SELECT MAX(DATEFROMPARTS(Y2.YearName, L2.MounthID, 1)) FROM MetricListInPeriod AS L2
                   JOIN YearName AS Y2 ON Y2.ID = L2.YearID
                   WHERE DATEFROMPARTS(Y2.YearName, L2.MounthID, 1) <= ActualDate), ActualDate)

@@ -866,7 +866,7 @@ namespace LANNOFEN.Models
         }
 
         /// <summary>
-        /// Список показателей, действующий на дату, и более поздние
+        /// Список показателей, действующий на дату
         /// </summary>
         public static List<MetricListInPeriodLine> GetMetricListInPeriodListByActualDate(DateTime AActualDate)
         {
