@@ -38,7 +38,7 @@
     <asp:Button ID="ButtonCancel" runat="server" Text="Отмена" OnClick="ButtonCancel_Click" />
     <br />
     <asp:Label ID="GridTitle" runat="server" Text="Состав входящих показателей" CssClass="lblChangeUser" />
-    <asp:GridView ID="gvMetricFunctionInPeriodCheckList" runat="server" AutoGenerateColumns="false" OnRowCreated="gvMetricFunctionInPeriodCheckList_RowCreated">
+    <asp:GridView ID="gvMetricFunctionInPeriodCheckList" runat="server" AutoGenerateColumns="false" HeaderStyle-CssClass="ssCellHidden" OnRowCreated="gvMetricFunctionInPeriodCheckList_RowCreated">
         <Columns>
             <asp:BoundField DataField="SumMetricScreenCode" ItemStyle-Width="50" />
             <asp:BoundField DataField="SumMetricName" ItemStyle-Width="300" />

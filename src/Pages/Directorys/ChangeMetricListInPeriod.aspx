@@ -26,7 +26,7 @@
     <asp:Button ID="ButtonCancel" runat="server" Text="Отмена" CausesValidation="false" OnClick="ButtonCancel_Click" />
     <br />
     <asp:Label ID="GridTitle" runat="server" Text="Показатели" CssClass="lblChangeUser" />
-    <asp:GridView ID="gvMetricListInPeriodCheckList" runat="server" AutoGenerateColumns="false" DataKeyNames="MetricID"
+    <asp:GridView ID="gvMetricListInPeriodCheckList" runat="server" AutoGenerateColumns="false" HeaderStyle-CssClass="ssCellHidden" DataKeyNames="MetricID"
         OnRowCreated="gvMetricListInPeriodCheckList_RowCreated" OnRowDataBound="gvMetricListInPeriodCheckList_RowDataBound"
         OnSelectedIndexChanged="gvMetricListInPeriodCheckList_SelectedIndexChanged">
         <Columns>

@@ -3,7 +3,7 @@
     <asp:Label ID="lblTitlePage" runat="server" Text="Показатели" CssClass="lblChangeUser" />
 </asp:Content>
 <asp:Content ContentPlaceHolderID="ContentPlaceFrameMain" runat="server">
-    <asp:GridView ID="gvMetricListHeader" runat="server" AutoGenerateColumns="false" ShowHeaderWhenEmpty="true" OnDataBound="gvMetricListHeader_DataBound">
+    <asp:GridView ID="gvMetricListHeader" runat="server" AutoGenerateColumns="false" ShowHeaderWhenEmpty="true" HeaderStyle-CssClass="ssCellHidden" OnDataBound="gvMetricListHeader_DataBound">
         <Columns>
             <asp:BoundField DataField="MetricName" />
         </Columns>

@@ -4,7 +4,7 @@
 </asp:Content>
 <asp:Content ContentPlaceHolderID="ContentPlaceFrameMain" runat="server">
     <asp:CheckBox ID="cbOnlyActualDate" runat="server" Text="Только действующий на сегодня" AutoPostBack="true" OnCheckedChanged="cbOnlyActualDate_CheckedChanged" />
-    <asp:GridView ID="gvMetricListInPeriodListHeader" runat="server" AutoGenerateColumns="false" ShowHeaderWhenEmpty="true" OnDataBound="gvMetricListInPeriodListHeader_DataBound">
+    <asp:GridView ID="gvMetricListInPeriodListHeader" runat="server" AutoGenerateColumns="false" ShowHeaderWhenEmpty="true" HeaderStyle-CssClass="ssCellHidden" OnDataBound="gvMetricListInPeriodListHeader_DataBound">
         <Columns>
             <asp:BoundField DataField="Name" />
         </Columns>
