@@ -69,6 +69,13 @@ BEGIN
   ORDER BY MT.MetricSort;
 END //
 
+-- ID of the metric list in force on ADate that has rows (as the inline fact query: MetricCount > 0), NULL if none.
+CREATE FUNCTION ActualMetricListInPeriodID(ADate DATE) RETURNS INT READS SQL DATA
+  RETURN (SELECT L.ID FROM MetricListInPeriod AS L JOIN YearName AS Y ON Y.ID = L.YearID
+          WHERE DATEFROMPARTS(Y.YearName, L.MounthID, 1) <= ADate
+            AND EXISTS (SELECT 1 FROM MetricIDInPeriod AS I WHERE I.MetricListInPeriodID = L.ID)
+          ORDER BY Y.YearName DESC, L.MounthID DESC LIMIT 1) //
+
 -- The rows of the list in force on ActualDate that has rows (as the inline fact query: MetricCount > 0).
 CREATE PROCEDURE SelectAllMetricIDInPeriodByActualDate(IN ActualDate DATE)
 BEGIN
@@ -76,11 +83,7 @@ BEGIN
          MT.Flag AS MetricFlag, I.Flag
   FROM MetricIDInPeriod AS I
   JOIN Metrics AS MT ON MT.ID = I.MetricID
-  WHERE I.MetricListInPeriodID =
-        (SELECT L.ID FROM MetricListInPeriod AS L JOIN YearName AS Y ON Y.ID = L.YearID
-         WHERE DATEFROMPARTS(Y.YearName, L.MounthID, 1) <= ActualDate
-           AND EXISTS (SELECT 1 FROM MetricIDInPeriod AS I2 WHERE I2.MetricListInPeriodID = L.ID)
-         ORDER BY Y.YearName DESC, L.MounthID DESC LIMIT 1)
+  WHERE I.MetricListInPeriodID = ActualMetricListInPeriodID(ActualDate)
   ORDER BY MT.MetricSort;
 END //
 
@@ -116,13 +119,9 @@ END //
 CREATE PROCEDURE SelectAllMetricFunctionListByReportParameterID(IN ReportParameterID INT)
 BEGIN
   SELECT F.CalcMetricID, F.SumMetricID, F.DK FROM MetricFunctionInPeriod AS F
-  WHERE F.MetricListInPeriodID =
-        (SELECT L.ID FROM MetricListInPeriod AS L JOIN YearName AS Y ON Y.ID = L.YearID
-         WHERE EXISTS (SELECT 1 FROM MetricIDInPeriod AS I WHERE I.MetricListInPeriodID = L.ID)
-           AND DATEFROMPARTS(Y.YearName, L.MounthID, 1) <=
-               (SELECT DATEFROMPARTS(RY.YearName, RP.MonthID, 2) FROM ReportsParameter AS RP
-                JOIN YearName AS RY ON RY.ID = RP.YearID WHERE RP.ID = ReportParameterID)
-         ORDER BY Y.YearName DESC, L.MounthID DESC LIMIT 1);
+  WHERE F.MetricListInPeriodID = ActualMetricListInPeriodID(
+        (SELECT DATEFROMPARTS(RY.YearName, RP.MonthID, 2) FROM ReportsParameter AS RP
+         JOIN YearName AS RY ON RY.ID = RP.YearID WHERE RP.ID = ReportParameterID));
 END //
 
 -- MariaDB names are at most 64 characters: the KROSQLs name cut to 64 (the stand-in cuts longer names alike).
