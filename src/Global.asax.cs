@@ -35,11 +35,11 @@ namespace LANNOFEN
             try
             {
                 Exception exc = Server.GetLastError();
-                if (exc != null)
+                if (exc != null && Context.Session != null)
                 {
                     // Stores only the inner exception, for the error page to read. It is null when
-                    // the failure had no inner cause. Session is not available for every request,
-                    // so accessing it here can throw, which lands in the catch below.
+                    // the failure had no inner cause. Session is not available for every request
+                    // (a missing page, for one), and then nothing is stored.
                     Session["ErrorException"] = exc.InnerException;
                 }
                 // Clear the error from the server.

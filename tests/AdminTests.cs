@@ -75,6 +75,12 @@ namespace LANNOFEN.Tests
             b.Post(null, Image(Regex.Match(Row(b.Html, lLogin), "name=\"([^\"]*ibBlockUser)\"").Groups[1].Value));
             Assert.Contains("unlock.png", Row(b.Html, lLogin));
             Assert.True(SignsIn(lLogin, "p1"));
+
+            // another administrator blocks the user meanwhile; blocking from this page, which showed him unblocked, keeps him blocked
+            var a = Menu("btnOne");
+            a.Post(null, Image(Regex.Match(Row(a.Html, lLogin), "name=\"([^\"]*ibBlockUser)\"").Groups[1].Value));
+            b.Post(null, Image(Regex.Match(Row(b.Html, lLogin), "name=\"([^\"]*ibBlockUser)\"").Groups[1].Value));
+            Assert.False(SignsIn(lLogin, "p1"));
         }
 
         [Fact]

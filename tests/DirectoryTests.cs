@@ -10,8 +10,8 @@ namespace LANNOFEN.Tests
 {
     /// <summary>
     /// Reference lists through the real pages: branches, branch make-up by period, regions and the regional
-    /// directorates of a branch. Make-up periods are free months of the last years of the year list
-    /// (see /work/notes/periods.md); directorates are made for a branch the test creates itself.
+    /// directorates of a branch. Make-up periods are free months of the last years of the year list;
+    /// directorates are made for a branch the test creates itself.
     /// </summary>
     public class DirectoryTests
     {

@@ -8,7 +8,7 @@ namespace LANNOFEN.Tests
 {
     /// <summary>
     /// Metrics, active metric lists by period and the formulas of calculated metrics, over HTTP on the started program.
-    /// Lists are made in free months of the last five years of the year list (see notes/periods.md).
+    /// Lists are made in free months of the last five years of the year list.
     /// </summary>
     public class MetricTests
     {
@@ -123,6 +123,15 @@ namespace LANNOFEN.Tests
             lBrowser.Post(lBrowser.NameOf("ButtonCancel"));
             foreach (var p in lPeriods)
                 Assert.Matches(">" + p.Year + "</td><td[^>]*>" + Db.Scalar("SELECT MonthName FROM MonthName WHERE ID = @ID", ("@ID", p.Month)) + "<", lBrowser.Html);
+
+            // another session shows only the list in force (not these later ones); the list chosen here still opens
+            var lOther = Menu("btnNine");
+            lOther.PostBack(lOther.NameOf("cbOnlyActualDate"), "", (lOther.NameOf("cbOnlyActualDate"), "on"));
+            string lMonth = (string)Db.Scalar("SELECT MonthName FROM MonthName WHERE ID = @ID", ("@ID", lPeriods[1].Month));
+            int lRow = Array.FindIndex(Rows(lBrowser, "gvMetricListInPeriodsList"), r => Regex.IsMatch(r, ">" + lPeriods[1].Year + "</td><td[^>]*>" + lMonth + "<")) - 1;
+            lBrowser.PostBack(lBrowser.NameOf("gvMetricListInPeriodsList"), "Select$" + lRow);
+            Assert.Equal(lPeriods[1].Month.ToString(), Selected(lBrowser, "ddlMounth"));
+            Assert.Equal(lPeriods[1].YearID.ToString(), Selected(lBrowser, "ddlYear"));
         }
 
         [Fact]

@@ -9,7 +9,7 @@ namespace LANNOFEN.Tests
     /// Report lines (ReportsParameterList, ChangeReportsParameterLine), data entry (MetricsList and its page method
     /// UpdateCellData) and region sign-off (Directorys/ChangeReportParameterBlock), driven over HTTP as a user of role
     /// "Пользователь". What no page of these creates (branch, regions and their inclusion, the user and his rights, the
-    /// metric list with a formula) is made by SQL, in the year 2017 (/work/notes/periods.md).
+    /// metric list with a formula) is made by SQL, in the year 2017.
     /// </summary>
     public class ReportTests
     {
@@ -72,6 +72,11 @@ namespace LANNOFEN.Tests
         {
             string lComment = "Подпись " + Guid.NewGuid().ToString("N");
             var b = NewLine(5, lComment);
+            // opened with no report chosen: the page shows no action buttons
+            b.Get("/Pages/Directorys/ChangeReportParameterBlock.aspx");
+            Assert.EndsWith("Directorys/ChangeReportParameterBlock.aspx", b.Url.AbsolutePath);
+            Assert.DoesNotContain("btnOne", b.Html);
+
             b.Get("/Pages/ReportsParameterList.aspx");
             string lBlock = Regex.Match(Row(b.Html, lComment), "name=\"([^\"]*ibBlockReport)\"").Groups[1].Value;
             b.Post(null, (lBlock + ".x", "1"), (lBlock + ".y", "1"));
@@ -87,6 +92,10 @@ namespace LANNOFEN.Tests
             OpenEntry(b, lComment);
             Assert.Equal("1", RowLabel(b.Html, D.MetricA, "FactFlag" + D.RegionA));
             Assert.Equal("0", RowLabel(b.Html, D.MetricA, "FactFlag" + D.RegionB));
+            // nor does the page method write into the closed region
+            Assert.DoesNotContain("FactMade" + D.RegionA, SetCell(b, D.MetricA, "FactMade" + D.RegionA, "7"));
+            Assert.Null(Sql("SELECT Made FROM Fact WHERE MetricID = @p0 AND RegionID = @p1 AND DepartmentID = @p2 AND MonthID = 5 AND YearID = @p3",
+                D.MetricA, D.RegionA, D.DepartmentID, D.YearID));
         }
 
         /// <summary>Signs in as the test user and creates a report line of the month through the pages.</summary>

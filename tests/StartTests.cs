@@ -72,6 +72,16 @@ namespace LANNOFEN.Tests
             lBrowser.Post(lBrowser.NameOf("btnLogin"), ("__VIEWSTATE", "not a view state"));
             Assert.EndsWith("/Pages/ErrorPage/Error504.aspx", lBrowser.Url.AbsolutePath);
             Assert.Contains("Base-64", lBrowser.Text("lblResult"));
+            // the session now holds the error but no user: protected pages still send to Login
+            foreach (string lPage in new[] { "/Pages/Admin/Users.aspx", "/Pages/MetricsList.aspx" })
+            {
+                lBrowser.Get(lPage);
+                Assert.EndsWith("/Pages/Login.aspx", lBrowser.Url.AbsolutePath);
+            }
+
+            // an error with no session state (a page that does not exist) ends there too
+            lBrowser.Get("/Pages/NoSuchPage.aspx");
+            Assert.EndsWith("/Pages/ErrorPage/Error504.aspx", lBrowser.Url.AbsolutePath);
         }
     }
 }

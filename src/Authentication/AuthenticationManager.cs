@@ -110,7 +110,7 @@ namespace LANNOFEN.Authentication
             {
                 try
                 {
-                    result = (User)ASession["sessionactiveusermodel"];
+                    result = (User)ASession["sessionactiveusermodel"] ?? result; // no user in a session that holds other entries (an error): the empty user, as for an empty session
                 }
                 catch
                 {

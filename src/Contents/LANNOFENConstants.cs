@@ -106,15 +106,14 @@ namespace LANNOFEN.Contents {
 			/// </summary>
 			public static String DatePasswordDefault = "01.01.2015 0:00:00";
 			/// <summary>
-			/// Custom .NET format: "m" is minutes and "hh" is a 12-hour hour, so the middle two
-			/// fields follow the order minute, hour, second.
+			/// Custom .NET format: "H" is a 24-hour hour and "mm" minutes, in the order hour,
+			/// minute, second of DatePasswordDefault.
 			/// </summary>
-			public static String DateCultureDefault = "dd.MM.yyyy m:hh:ss";
+			public static String DateCultureDefault = "dd.MM.yyyy H:mm:ss";
 			/// <summary>
-			/// "hh" is a 12-hour hour with no AM/PM marker, so 13:00 and 01:00 produce the same
-			/// text.
+			/// "HH" is a 24-hour hour, so 13:00 and 01:00 stay apart.
 			/// </summary>
-			public static String DateCultureSQL = "dd.MM.yyyy hh:mm:ss";
+			public static String DateCultureSQL = "dd.MM.yyyy HH:mm:ss";
 			public static int DatePasswordPeriodExecuting = 2;
 			public static int LogOutDefultDateInterval = 7;
 			public static int MaxLegthCodeSort = 10;

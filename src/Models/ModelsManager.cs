@@ -174,7 +174,7 @@ namespace LANNOFEN.Models
                     // Build the content for the header
                     // of the current cell.
                     Literal l = new Literal();
-                    l.Text = "&lt;B>" + columnName + "&lt;/B>";
+                    l.Text = "<B>" + columnName + "</B>";
                     container.Controls.Add(l);
                     break;
 

@@ -581,6 +581,7 @@ namespace LANNOFEN.Models
     /// итоговые планы и фактические значения из [LANNOFEN].[dbo].[DirectionMonthCoordinatesList]
     /// фактические значения вычисляются функцией [dbo].[LANNOFEN_F_GetFactValue]
     /// </summary>
+    [Serializable]
     public class DinamicFactLine
     {
         // ------------------------------------------------------------
@@ -1000,8 +1001,8 @@ namespace LANNOFEN.Models
         /// <param name="AFlag">Параметры структруры - битовые поля таблицы [dbo].[LogOutType]</param>
         public void SetFlag(int AFlag)
         {
-            // Any value of zero or below is stored as 0. Unlike the other classes, this method
-            // does not recompute LogType afterwards.
+            // Any value of zero or below is stored as 0. LogType is recomputed afterwards, as the
+            // other classes do.
             if (AFlag > 0) //положительное, то присваиваем из параметра
             {
                 this.TypeFlag = AFlag;
@@ -1010,6 +1011,7 @@ namespace LANNOFEN.Models
             {
                 this.TypeFlag  = 0;
             }
+            SetLogType();
         }
         /// <summary>
         /// SetLogType - Установить дополнительные поля класса LogOutLine

@@ -107,8 +107,7 @@ namespace LANNOFEN.Models
         /// <param name="AFlag">Флаг</param>
         public void SetFlag(int AFlag)
         {
-            // Values of zero or below are stored as 0, but because of the guard in SetFlagFields
-            // the booleans keep their earlier values.
+            // Values of zero or below are stored as 0, and SetFlagFields then clears the booleans.
             if (AFlag > 0)
                 Flag = AFlag;
             else
@@ -122,8 +121,8 @@ namespace LANNOFEN.Models
         /// </summary>
         private void SetFlagFields()
         {
-            // When Flag is zero the booleans are not touched, so values from before stay in place;
-            // for example a change from Flag 3 to 0 still leaves read and write true.
+            // When Flag is zero every boolean is cleared; for example a change from Flag 3 to 0
+            // leaves read and write false.
             if (Flag > 0)
             {
                 // For a positive Flag each bit is tested on its own; for example Flag 12 gives
@@ -133,6 +132,7 @@ namespace LANNOFEN.Models
                 if ((Flag & 4) == 4) { CheckDepartment = true; } else { CheckDepartment = false; }
                 if ((Flag & 8) == 8) { CheckRegion = true; } else { CheckRegion = false; }
             }
+            else { CheckRead = false; CheckWrite = false; CheckDepartment = false; CheckRegion = false; }
         }
         #endregion
     }

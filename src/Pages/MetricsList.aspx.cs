@@ -46,6 +46,7 @@ namespace LANNOFEN.Pages
             if (!Page.IsPostBack)
             {
                 CheckedReportsParameterLine = ModelsManager.GetChangeReportParameterLineFromSession(Session);
+                if (CheckedReportsParameterLine == null) return; // no report chosen (or the session has ended): nothing to show
                 User AuthenticationUserModel = AuthenticationManager.GetAuthenticationUserModel(Session);
 
                 FDinamicRegionReportList = ModelsManager.GetReportRegionList(CheckedReportsParameterLine.ReportParameterID, AuthenticationUserModel.ID, false);
@@ -62,6 +63,7 @@ namespace LANNOFEN.Pages
             else
             {
                 // the region lists are fields of this request: a postback loads them again, or the grid comes out empty
+                if (CheckedReportsParameterLine == null) return;
                 FDinamicRegionReportList = ModelsManager.GetReportRegionList(CheckedReportsParameterLine.ReportParameterID, AuthenticationManager.GetAuthenticationUserModel(Session).ID, false);
                 FCheckedDinamicRegionBlockReportList = ModelsManager.GetReportBlockRegionList(CheckedReportsParameterLine.ReportParameterID);
             }
@@ -234,6 +236,8 @@ namespace LANNOFEN.Pages
                             if (LUserFlag.HasValue) LRow["FactID" + lRegionLine.RegionID.ToString()] = LUserFlag;
                             else LRow["FactID" + lRegionLine.RegionID.ToString()] = DBNull.Value;
 
+                            // the fact line in the session keeps the flag too: UpdateCellData writes no closed region
+                            LMetricReportLine.MetricRegionFactList.Find(Line => Line.RegionDirectionID == lRegionLine.RegionID).FactFlag = LBlockFlagList.Find(Line => Line.RegionID == lRegionLine.RegionID).RegionUserFlag;
                             LRow["FactFlag" + lRegionLine.RegionID.ToString()] = LBlockFlagList.Find(Line => Line.RegionID == lRegionLine.RegionID).RegionUserFlag;
 
                             LValue = LMetricReportLine.MetricRegionFactList.Find(Line => Line.RegionDirectionID == lRegionLine.RegionID).FactYearPlan;
@@ -508,6 +512,7 @@ namespace LANNOFEN.Pages
                 int LRegionID = int.Parse(Regex.Match(ATExtBoxName, @"\d+").Value);
 
                 DinamicFactLine LFactDataLine = LMetricData.MetricRegionFactList.Find(Line => Line.RegionDirectionID == LRegionID);
+                if (LFactDataLine.FactFlag == 1L) return LResponseStr;
                 double? LOldValue = null;
                 switch (LNameProperty)
                 {
@@ -776,6 +781,7 @@ namespace LANNOFEN.Pages
             bool LResult = false;
             try
             {
+                double? LOldValue = (double?)GetObjProperty(AFactDataLine, ANameProperty, "");
                 switch (ANameProperty)
                 {
                     case "FactYearPlan":
@@ -796,7 +802,8 @@ namespace LANNOFEN.Pages
 
                 if (!LFactDataLineFactYearPlan.HasValue && !LFactDataLineFactCumulativePlan.HasValue && !LFactDataLineFactMade.HasValue)
                 {
-                        if (LFactID.HasValue) if (DeleteFromFactByFactID(LFactID)) SetObjProperty(AFactDataLine, "FactID", "", (long?)null);
+                        if (LFactID.HasValue) if (LResult = DeleteFromFactByFactID(LFactID)) SetObjProperty(AFactDataLine, "FactID", "", (long?)null);
+                        if (!LFactID.HasValue) LResult = true;
                 }
                 else
                 {
@@ -806,18 +813,18 @@ namespace LANNOFEN.Pages
                         long? LInsertResult = InsertIntoFact(AFactDataLine.RegionDirectionID, ADinamicMetricReportLine.MetricID,
                             LReportData.DepartmentID, LReportData.ContractorID, LReportData.MonthID, LReportData.YearID, LReportData.TypeID,
                             LFactDataLineFactYearPlan, LFactDataLineFactCumulativePlan, LFactDataLineFactMade); 
-                        if (LInsertResult.HasValue) SetObjProperty(AFactDataLine, "FactID", "", LInsertResult);
+                        if (LResult = LInsertResult.HasValue) SetObjProperty(AFactDataLine, "FactID", "", LInsertResult);
                     }
                     else
                     {
                         if (LFactID.HasValue)
                         {
-                            UpdateFactOnlyValue(LFactID, LFactDataLineFactYearPlan, LFactDataLineFactCumulativePlan, LFactDataLineFactMade);
+                            LResult = UpdateFactOnlyValue(LFactID, LFactDataLineFactYearPlan, LFactDataLineFactCumulativePlan, LFactDataLineFactMade);
                         }
                     }
                 }
-
-                LResult = true;
+                // a value the database did not take is not kept either
+                if (!LResult) SetObjProperty(AFactDataLine, ANameProperty, "", LOldValue);
             }
             catch
             {

@@ -20,7 +20,11 @@ namespace LANNOFEN.Pages.Admin
         /// <summary>
         /// ключевое поле для строки выбора записи
         /// </summary>
-        private static List<User> FUserLine = new List<User>();
+        private List<User> FUserLine
+        {
+            get { return (List<User>)ViewState["UserLine"]; }
+            set { ViewState["UserLine"] = value; }
+        }
         /// <summary>
         /// ключевое для инициализации "пустых" данных для сравнения
         /// </summary>
@@ -71,8 +75,8 @@ namespace LANNOFEN.Pages.Admin
             FCreatedHeader = false;
             if (!Page.IsPostBack)
             {
-                // FUserLine is static, so all sessions and requests share this list. Later lookups
-                // by ID go through this shared copy, not a fresh query.
+                // FUserLine lives in this page's ViewState. Later lookups by ID go through the
+                // list this page showed, not a fresh query.
                 FUserLine = UsersManager.GetUsers(1, AuthenticationManager.GetAuthenticationUserModel(Session).ID, true);
                 GridViewUsersList.SelectedIndex = -1;
                 GridViewUsersList.DataSource = FUserLine;
@@ -268,7 +272,7 @@ namespace LANNOFEN.Pages.Admin
             GridView lGridView = (GridView)sender;
             if (lGridView.SelectedIndex >= 0)
             {
-                // The selected key is looked up in the shared static list. If no item matches,
+                // The selected key is looked up in the list this page showed. If no item matches,
                 // CheckedUser becomes null.
                 CheckedUser = FUserLine.Find(x => x.ID == (int)lGridView.SelectedDataKey.Value);
             }
@@ -291,13 +295,13 @@ namespace LANNOFEN.Pages.Admin
             if (lUserID > 0)
             {
                 User lUser = FUserLine.Find(Item => Item.ID == lUserID);
-                // The flag is flipped in the shared in-memory list before the store call. It stays
-                // flipped even if DeleteUser returns false.
+                // The flag is flipped in the page's list before the store call, and flipped back
+                // if DeleteUser returns false.
                 lUser.IsDeleted = !lUser.IsDeleted;
-                if (UsersManager.DeleteUser(lUser.ID, lUser.IsDeleted, Session))
-                    GridViewUsersList.DataSource = FUserLine;
-                // The grid is rebound whether or not the call succeeded. If it failed, the
-                // DataSource is not reassigned for this request.
+                if (!UsersManager.DeleteUser(lUser.ID, lUser.IsDeleted, Session))
+                    lUser.IsDeleted = !lUser.IsDeleted;
+                // The grid is rebound whether or not the call succeeded.
+                GridViewUsersList.DataSource = FUserLine;
                 GridViewUsersList.DataBind();
             }
         }

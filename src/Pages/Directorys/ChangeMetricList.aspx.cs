@@ -112,9 +112,9 @@ namespace LANNOFEN.Pages.Directorys
             // Parse throws when the selected value is not numeric, for example on an empty
             // placeholder item.
             FChangeMetric.MetricFarmID = Int32.Parse(ddlFarm.SelectedValue);
-            FChangeMetric.MetricFarmName = ddlFarm.Text;
+            FChangeMetric.MetricFarmName = ddlFarm.SelectedItem.Text;
             FChangeMetric.MetricCategoryID = Int32.Parse(ddlCategory.SelectedValue);
-            FChangeMetric.MetricCategoryName = ddlCategory.Text;
+            FChangeMetric.MetricCategoryName = ddlCategory.SelectedItem.Text;
 
             // The Flag is rebuilt only from the two radio lists' values ORed together, so any
             // other bits previously stored in it are dropped.

@@ -36,7 +36,7 @@ namespace LANNOFEN.Pages.Directorys
         #region Переменные
 
         // Список записей истории операций по блокированию отчета за выбранный месяц
-        private static List<BlockReportParameterHistoryLine> FBlockReportParameterHistoryLine = new List<BlockReportParameterHistoryLine>();
+        private List<BlockReportParameterHistoryLine> FBlockReportParameterHistoryLine = new List<BlockReportParameterHistoryLine>();
 
         // Пустой список записей истории операций по блокированию отчета за выбранный месяц
         private static List<BlockReportParameterHistoryLine> FBlockReportParameterHistoryLineEmty = new List<BlockReportParameterHistoryLine>();
@@ -69,7 +69,7 @@ namespace LANNOFEN.Pages.Directorys
                 // The report is taken from the session only on the first load. After that the
                 // ViewState copy is used.
                 CheckedReportsParameterLine = ModelsManager.GetChangeReportParameterLineBlockFromSession(Session);
-                FBlockReportParameterHistoryLine = ModelsManager.GetBlockReportParameterHistoryList(CheckedReportsParameterLine.ReportParameterID);
+                if (CheckedReportsParameterLine != null) FBlockReportParameterHistoryLine = ModelsManager.GetBlockReportParameterHistoryList(CheckedReportsParameterLine.ReportParameterID);
 
                 // Очищаем индекс выделения 
                 gvBlokReportsParameterHistoryList.SelectedIndex = -1;

@@ -35,7 +35,11 @@ namespace LANNOFEN.Pages.Directorys
         #region Переменные
 
         // Список записей о филиалах
-        private static List<DepIncludeRegionLine> FDepIncludeRegionLine = new List<DepIncludeRegionLine>();
+        private List<DepIncludeRegionLine> FDepIncludeRegionLine
+        {
+            get { return (List<DepIncludeRegionLine>)ViewState["FDepIncludeRegionLine"]; }
+            set { ViewState["FDepIncludeRegionLine"] = value; }
+        }
         // Список записей о филиалах для шапки таблицы
         private static List<DepIncludeRegionLine> FDepIncludeRegionLineHeaderEmty = new List<DepIncludeRegionLine>();
         private bool FCreatedHeader;

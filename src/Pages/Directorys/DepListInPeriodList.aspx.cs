@@ -10,10 +10,14 @@ namespace LANNOFEN.Pages.Directorys
     public partial class DepListInPeriodList : System.Web.UI.Page
     {
         /// <summary>
-        /// Static, so this list is shared by every request and user of the page; the selection
-        /// handler looks up rows in whatever list was loaded last.
+        /// Kept in this page's ViewState; the selection handler looks up rows in the list this
+        /// page showed.
         /// </summary>
-        private static List<DepListInPeriodLine> FDepListInPeriodLine = new List<DepListInPeriodLine>();
+        private List<DepListInPeriodLine> FDepListInPeriodLine
+        {
+            get { return (List<DepListInPeriodLine>)ViewState["FDepListInPeriodLine"]; }
+            set { ViewState["FDepListInPeriodLine"] = value; }
+        }
         private static List<DepListInPeriodLine> FDepListInPeriodLineHeaderEmty = new List<DepListInPeriodLine>();
         /// <summary>
         /// Set only on the first load, so the extra header row is rebuilt by hand on every
@@ -174,8 +178,7 @@ namespace LANNOFEN.Pages.Directorys
             GridView lGridView = (GridView)sender;
             if (lGridView.SelectedIndex >= 0)
             {
-                // The selected data key is matched against the shared list, so the result is null
-                // if that list was reloaded without the row.
+                // The selected data key is matched against the list this page showed.
                 CheckedDepListInPeriod = FDepListInPeriodLine.Find(x => x.ID == (int)lGridView.SelectedDataKey.Value);
                 Server.Transfer("~/Pages/Directorys/ChangeDepListInPeriod.aspx");
             }

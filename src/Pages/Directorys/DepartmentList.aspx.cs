@@ -35,7 +35,11 @@ namespace LANNOFEN.Pages.Directorys
         #region Переменные
 
         // Список записей о департаментах
-        private static List<DepartmentLine> FDepartmentLine = new List<DepartmentLine>();
+        private List<DepartmentLine> FDepartmentLine
+        {
+            get { return (List<DepartmentLine>)ViewState["FDepartmentLine"]; }
+            set { ViewState["FDepartmentLine"] = value; }
+        }
         // Список для шапки таблицы
         private static List<DepartmentLine> FDepartmentLineHeaderEmty = new List<DepartmentLine>();
         private bool FCreatedHeader;

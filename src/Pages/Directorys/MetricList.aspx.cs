@@ -10,10 +10,13 @@ namespace LANNOFEN.Pages.Directorys
     public partial class MetricList : System.Web.UI.Page
     {
         /// <summary>
-        /// Static, so this list is shared across all requests and users; selection looks up rows in
-        /// the most recently loaded list.
+        /// Kept in this page's ViewState; selection looks up rows in the list this page showed.
         /// </summary>
-        private static List<MetricLine> FMetricLine = new List<MetricLine>();
+        private List<MetricLine> FMetricLine
+        {
+            get { return (List<MetricLine>)ViewState["FMetricLine"]; }
+            set { ViewState["FMetricLine"] = value; }
+        }
         private static List<MetricLine> FMetricLineHeaderEmty = new List<MetricLine>();
         /// <summary>
         /// True only on the first load; on postbacks the custom header rows must be rebuilt by
@@ -225,8 +228,7 @@ namespace LANNOFEN.Pages.Directorys
             GridView lGridView = (GridView)sender;
             if (lGridView.SelectedIndex >= 0)
             {
-                // The lookup is by MetricID against the shared list and gives null if the row is
-                // no longer in it.
+                // The lookup is by MetricID against the list this page showed.
                 CheckedMetric = FMetricLine.Find(x => x.MetricID == (int)lGridView.SelectedDataKey.Value);
                 Server.Transfer("~/Pages/Directorys/ChangeMetric.aspx");
             }

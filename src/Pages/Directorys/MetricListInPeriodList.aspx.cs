@@ -10,10 +10,13 @@ namespace LANNOFEN.Pages.Directorys
     public partial class MetricListInPeriodList : System.Web.UI.Page
     {
         /// <summary>
-        /// Static, so this list is shared by all requests and users; selection reads whatever list
-        /// was loaded most recently.
+        /// Kept in this page's ViewState; selection reads the list this page showed.
         /// </summary>
-        private static List<MetricListInPeriodLine> FMetricListInPeriodLine = new List<MetricListInPeriodLine>();
+        private List<MetricListInPeriodLine> FMetricListInPeriodLine
+        {
+            get { return (List<MetricListInPeriodLine>)ViewState["FMetricListInPeriodLine"]; }
+            set { ViewState["FMetricListInPeriodLine"] = value; }
+        }
         private static List<MetricListInPeriodLine> FMetricListInPeriodLineHeaderEmty = new List<MetricListInPeriodLine>();
         /// <summary>
         /// Set only on the first load, so the custom header is rebuilt by hand on postbacks.
@@ -151,7 +154,7 @@ namespace LANNOFEN.Pages.Directorys
         protected void gvMetricListInPeriodsList_SelectedIndexChanged(object sender, EventArgs e)
         {
             GridView lGridView = (GridView)sender;
-            // A row that is no longer in the shared list is stored as null.
+            // The row is looked up in the list this page showed.
             if (lGridView.SelectedIndex >= 0)
                 LANNOFEN.Models.ModelsManager.AddChangeMetricListInPeriodLineInSession(Session, FMetricListInPeriodLine.Find(x => x.ID == (int)lGridView.SelectedDataKey.Value));
             else

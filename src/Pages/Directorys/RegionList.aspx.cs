@@ -39,7 +39,11 @@ namespace LANNOFEN.Pages.Directorys
         /// <summary>
         /// Список с регионами.
         /// </summary>
-        static List<RegionLine> FRegionLine = new List<RegionLine>();
+        List<RegionLine> FRegionLine
+        {
+            get { return (List<RegionLine>)ViewState["FRegionLine"]; }
+            set { ViewState["FRegionLine"] = value; }
+        }
 
         /// <summary>
         /// Пустой список для таблицы заголовка.
