@@ -802,8 +802,8 @@ namespace LANNOFEN.Pages
 
                 if (!LFactDataLineFactYearPlan.HasValue && !LFactDataLineFactCumulativePlan.HasValue && !LFactDataLineFactMade.HasValue)
                 {
-                        if (LFactID.HasValue) if (LResult = DeleteFromFactByFactID(LFactID)) SetObjProperty(AFactDataLine, "FactID", "", (long?)null);
-                        if (!LFactID.HasValue) LResult = true;
+                        if (LFactID.HasValue) { if (LResult = DeleteFromFactByFactID(LFactID)) SetObjProperty(AFactDataLine, "FactID", "", (long?)null); }
+                        else LResult = true;
                 }
                 else
                 {
