@@ -63,13 +63,13 @@ namespace LANNOFEN.Authentication
             if (result)
                 AuthenticationManager.AddAuthenticationUserInSession(ASession, AUser);
             else
-                LANNOFEN.Models.ModelsManager.InsertLogOut(LANNOFEN.Models.ModelsManager.GetLogMessage(LANNOFENConstants.lgErrorNewSession + " | " + userName, HandlerInfo.TacticalPoint.Session), 2L, -1);
+                LANNOFEN.Models.ModelsManager.InsertLogOut(LANNOFEN.Models.ModelsManager.GetLogMessage(LANNOFENConstants.lgErrorNewSession + " | " + userName, (int)TypeMessage_Log.NewSession), 2L, -1);
             return result;
         }
         public static void LogoutUser(HttpResponse response, HttpSessionState ASession)
         {
             User authUser = AuthenticationManager.GetAuthenticationUserModel(ASession);
-            LANNOFEN.Models.ModelsManager.InsertLogOut(LANNOFEN.Models.ModelsManager.GetLogMessage(LANNOFENConstants.lgOutSession + " " + authUser.Name, HandlerInfo.TacticalPoint.EndSession), 2L, authUser.ID);
+            LANNOFEN.Models.ModelsManager.InsertLogOut(LANNOFEN.Models.ModelsManager.GetLogMessage(LANNOFENConstants.lgOutSession + " " + authUser.Name, (int)TypeMessage_Log.OutSession), 2L, authUser.ID);
             ASession["sessionactiveusermodel"] = new User();
             response.Redirect("~/Pages/Login.aspx");
         }
@@ -101,7 +101,7 @@ namespace LANNOFEN.Authentication
         public static void AddAuthenticationUserInSession(HttpSessionState ASession, User AUser)
         {
             ASession["sessionactiveusermodel"] = AUser;
-            LANNOFEN.Models.ModelsManager.InsertLogOut(LANNOFEN.Models.ModelsManager.GetLogMessage(LANNOFENConstants.lgNewSession + " " + AUser.Name, HandlerInfo.TacticalPoint.Session), 2L, AUser.ID);
+            LANNOFEN.Models.ModelsManager.InsertLogOut(LANNOFEN.Models.ModelsManager.GetLogMessage(LANNOFENConstants.lgNewSession + " " + AUser.Name, (int)TypeMessage_Log.NewSession), 2L, AUser.ID);
         }
         public static User GetAuthenticationUserModel(HttpSessionState ASession)
         {

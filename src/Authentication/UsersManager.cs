@@ -94,7 +94,7 @@ namespace LANNOFEN.Authentication
                     fCommand.ExecuteNonQuery();
                     fRez = true;
             }
-            if (fRez) ModelsManager.InsertLogOut(ModelsManager.GetLogMessage(LANNOFENConstants.lgBlockUser + " | UserID = " + AUserID.ToString(), 3), 1, AuthenticationManager.GetAuthenticationUserModel(ASession).ID); else ModelsManager.InsertLogOut(ModelsManager.GetLogMessage(LANNOFENConstants.lgBlockUser + " |  | UserID = " + AUserID.ToString(), 2), 1, AuthenticationManager.GetAuthenticationUserModel(ASession).ID);
+            if (fRez) ModelsManager.InsertLogOut(ModelsManager.GetLogMessage(LANNOFENConstants.lgBlockUser + " | UserID = " + AUserID.ToString(), 3), 1, AuthenticationManager.GetAuthenticationUserModel(ASession).ID); else ModelsManager.InsertLogOut(ModelsManager.GetLogMessage(LANNOFENConstants.lgBlockUser + " |  | UserID = " + AUserID.ToString(), (int)TypeMessage_Log.Error), 1, AuthenticationManager.GetAuthenticationUserModel(ASession).ID);
             return fRez;
         }
 

@@ -1258,7 +1258,7 @@ namespace LANNOFEN.Models
             {
                 fRez = false;
             }
-            InsertLogOut(GetLogMessage(AOperationDesription + " | ReportParameterID = " + AReportsParameter.ReportParameterID.ToString(), fRez ? 6 : 2), 1, fUserID);
+            InsertLogOut(GetLogMessage(AOperationDesription + " | ReportParameterID = " + AReportsParameter.ReportParameterID.ToString(), fRez ? 6 : (int)TypeMessage_Log.Error), 1, fUserID);
             return fRez;
         }
 

@@ -107,7 +107,7 @@ namespace LANNOFEN.Pages.Admin
             }
 
             // 3 - обновление, 4 - создание, 2 - ошибка
-            ModelsManager.InsertLogOut(ModelsManager.GetLogMessage((lOldID > 0 ? LANNOFENConstants.lgUpdateUser : LANNOFENConstants.lgInsertUser) + " | " + FChangeUser.Name, lResult ? (lOldID > 0 ? 3 : 4) : 2), 1, AuthenticationManager.GetAuthenticationUserModel(Session).ID);
+            ModelsManager.InsertLogOut(ModelsManager.GetLogMessage((lOldID > 0 ? LANNOFENConstants.lgUpdateUser : LANNOFENConstants.lgInsertUser) + " | " + FChangeUser.Name, lResult ? (lOldID > 0 ? 3 : 4) : (int)TypeMessage_Log.Error), 1, AuthenticationManager.GetAuthenticationUserModel(Session).ID);
             if (lResult)
                 Server.Transfer("~/Pages/Admin/Users.aspx");
             else

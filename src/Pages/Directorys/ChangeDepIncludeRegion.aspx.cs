@@ -355,9 +355,9 @@ namespace LANNOFEN.Pages.Directorys
                 else
                 {
                     if (lOldID > 0)
-                        ModelsManager.InsertLogOut(ModelsManager.GetLogMessage(LANNOFENConstants.lgUpdateDepIncludeRegion + " | " + FChangeDepIncludeRegion.DepartmentName + " | " + FChangeDepIncludeRegion.MounthName + " | " + FChangeDepIncludeRegion.YearName, 2), 1, AuthenticationManager.GetAuthenticationUserModel(Session).ID);
+                        ModelsManager.InsertLogOut(ModelsManager.GetLogMessage(LANNOFENConstants.lgUpdateDepIncludeRegion + " | " + FChangeDepIncludeRegion.DepartmentName + " | " + FChangeDepIncludeRegion.MounthName + " | " + FChangeDepIncludeRegion.YearName, (int)TypeMessage_Log.Error), 1, AuthenticationManager.GetAuthenticationUserModel(Session).ID);
                     else
-                        ModelsManager.InsertLogOut(ModelsManager.GetLogMessage(LANNOFENConstants.lgInsertDepIncludeRegion + " | " + FChangeDepIncludeRegion.DepartmentName + " | " + FChangeDepIncludeRegion.MounthName + " | " + FChangeDepIncludeRegion.YearName, 2), 1, AuthenticationManager.GetAuthenticationUserModel(Session).ID);
+                        ModelsManager.InsertLogOut(ModelsManager.GetLogMessage(LANNOFENConstants.lgInsertDepIncludeRegion + " | " + FChangeDepIncludeRegion.DepartmentName + " | " + FChangeDepIncludeRegion.MounthName + " | " + FChangeDepIncludeRegion.YearName, (int)TypeMessage_Log.Error), 1, AuthenticationManager.GetAuthenticationUserModel(Session).ID);
                     lblExecuteError.Visible = true;
                 }
             }

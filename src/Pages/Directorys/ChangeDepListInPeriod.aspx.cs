@@ -345,9 +345,9 @@ namespace LANNOFEN.Pages.Directorys
                 else
                 {
                     if(lDepListInPeriodID > 0)
-                        ModelsManager.InsertLogOut(ModelsManager.GetLogMessage(LANNOFENConstants.lgUpdateDepListInPeriod + " | " + FChangeDepListInPeriod.MounthName + " | " + FChangeDepListInPeriod.YearName, 2), 1, AuthenticationManager.GetAuthenticationUserModel(Session).ID);
+                        ModelsManager.InsertLogOut(ModelsManager.GetLogMessage(LANNOFENConstants.lgUpdateDepListInPeriod + " | " + FChangeDepListInPeriod.MounthName + " | " + FChangeDepListInPeriod.YearName, (int)TypeMessage_Log.Error), 1, AuthenticationManager.GetAuthenticationUserModel(Session).ID);
                     else
-                        ModelsManager.InsertLogOut(ModelsManager.GetLogMessage(LANNOFENConstants.lgInsertDepListInPeriod + " | " + FChangeDepListInPeriod.MounthName + " | " + FChangeDepListInPeriod.YearName, 2), 1, AuthenticationManager.GetAuthenticationUserModel(Session).ID);
+                        ModelsManager.InsertLogOut(ModelsManager.GetLogMessage(LANNOFENConstants.lgInsertDepListInPeriod + " | " + FChangeDepListInPeriod.MounthName + " | " + FChangeDepListInPeriod.YearName, (int)TypeMessage_Log.Error), 1, AuthenticationManager.GetAuthenticationUserModel(Session).ID);
 
                     lblExecuteError.Visible = true;
                 }

@@ -445,13 +445,13 @@ namespace LANNOFEN.Pages.Directorys
                     if (lCountMetricListInPeriod > 0)
                     {
                         ModelsManager.InsertLogOut(ModelsManager.GetLogMessage(LANNOFENConstants.lgUpdateMetricListInPeriod + " | "
-                            + FChangeMetricListInPeriod.MounthName + " | " + FChangeMetricListInPeriod.YearName, 2),
+                            + FChangeMetricListInPeriod.MounthName + " | " + FChangeMetricListInPeriod.YearName, (int)TypeMessage_Log.Error),
                             1, AuthenticationManager.GetAuthenticationUserModel(Session).ID);
                     }
                     else
                     {
                         ModelsManager.InsertLogOut(ModelsManager.GetLogMessage(LANNOFENConstants.lgInsertMetricListInPeriod + " | "
-                            + FChangeMetricListInPeriod.MounthName + " | " + FChangeMetricListInPeriod.YearName, 2),
+                            + FChangeMetricListInPeriod.MounthName + " | " + FChangeMetricListInPeriod.YearName, (int)TypeMessage_Log.Error),
                             1, AuthenticationManager.GetAuthenticationUserModel(Session).ID);
                     }
                     lblExecuteError.Visible = true;
