@@ -70,7 +70,7 @@ namespace LANNOFEN.Authentication
         {
             User authUser = AuthenticationManager.GetAuthenticationUserModel(ASession);
             LANNOFEN.Models.ModelsManager.InsertLogOut(LANNOFEN.Models.ModelsManager.GetLogMessage(LANNOFENConstants.lgOutSession + " " + authUser.Name, (int)TypeMessage_Log.OutSession), 2L, authUser.ID);
-            ASession["sessionactiveusermodel"] = new User();
+            ASession[LANNOFENConstants.SESSION_ACTIVE_USER_MODEL] = new User();
             response.Redirect("~/Pages/Login.aspx");
         }
         public static bool IsUserAuthenticated(HttpSessionState ASession, out User AUser)
@@ -84,11 +84,11 @@ namespace LANNOFEN.Authentication
 
         public static bool IsAdmin(User AActiveUser)
         {
-            return AActiveUser.UserRoleName == "Администратор";
+            return AActiveUser.UserRoleName == LANNOFENConstants.ADMIN_ROLE_NAME;
         }
         public static bool IsUser(User AActiveUser)
         {
-            return AActiveUser.UserRoleName == "Пользователь";
+            return AActiveUser.UserRoleName == LANNOFENConstants.USER_ROLE_NAME;
         }
 
         private static bool IsUserAccountExists(string userName, string password, out User AUser)
@@ -100,7 +100,7 @@ namespace LANNOFEN.Authentication
         }
         public static void AddAuthenticationUserInSession(HttpSessionState ASession, User AUser)
         {
-            ASession["sessionactiveusermodel"] = AUser;
+            ASession[LANNOFENConstants.SESSION_ACTIVE_USER_MODEL] = AUser;
             LANNOFEN.Models.ModelsManager.InsertLogOut(LANNOFEN.Models.ModelsManager.GetLogMessage(LANNOFENConstants.lgNewSession + " " + AUser.Name, (int)TypeMessage_Log.NewSession), 2L, AUser.ID);
         }
         public static User GetAuthenticationUserModel(HttpSessionState ASession)
@@ -110,7 +110,7 @@ namespace LANNOFEN.Authentication
             {
                 try
                 {
-                    result = (User)ASession["sessionactiveusermodel"] ?? result; // no user in a session that holds other entries (an error): the empty user, as for an empty session
+                    result = (User)ASession[LANNOFENConstants.SESSION_ACTIVE_USER_MODEL] ?? result; // no user in a session that holds other entries (an error): the empty user, as for an empty session
                 }
                 catch
                 {

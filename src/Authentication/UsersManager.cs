@@ -43,7 +43,7 @@ namespace LANNOFEN.Authentication
             using (var fConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["EFDbContext"].ConnectionString))
             {
                 SqlCommand fCommand;
-                if (AType == 1)
+                if (AType == LANNOFENConstants.FORM_USERS_FOR_ADMIN)
                 {
                     fCommand = new SqlCommand { Connection = fConnection, CommandText = KROSQLs.SELECT_USERS_SP_NAME, CommandType = CommandType.StoredProcedure };
                 }

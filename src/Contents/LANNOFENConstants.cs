@@ -34,7 +34,7 @@ namespace LANNOFEN.Contents {
 			/// including case and Cyrillic letters.
 			/// </summary>
 			public const String ADMIN_ROLE_NAME = "Администратор";
-			public const String ADMIN_ROLE_USER = "Пользователь";
+			public const String USER_ROLE_NAME = "Пользователь";
 
 			public const String IMAGE_NEW_RECORD = "~/Images/new.png";
 			public const String IMAGE_EMTY_32 = "~/Images/emty.png";

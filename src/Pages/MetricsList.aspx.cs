@@ -847,16 +847,16 @@ namespace LANNOFEN.Pages
                     if (LRegion.Length > 0) LRegion = LRegion.Remove(0, 1);
 
                     string LurlAllDataStr = LANNOFENConstants.REPORTSERVER_URL + LANNOFENConstants.REPORTSERVER_REPORTNAME +
-                                        "&filialBalans=" + CheckedReportsParameterLine.DepartmentID.ToString() +
-                                        "&year=" + CheckedReportsParameterLine.YearID.ToString() +
-                                        "&month=" + CheckedReportsParameterLine.MonthID.ToString() +
-                                        "&typeReport=" + CheckedReportsParameterLine.TypeID.ToString() +
-                                        "&rc:Parameters=False";
+                                        "&" + LANNOFENConstants.REPORTSERVER_ALLDATAONLYACTIVE_FILIALBALANS + "=" + CheckedReportsParameterLine.DepartmentID.ToString() +
+                                        "&" + LANNOFENConstants.REPORTSERVER_ALLDATAONLYACTIVE_YEAR + "=" + CheckedReportsParameterLine.YearID.ToString() +
+                                        "&" + LANNOFENConstants.REPORTSERVER_ALLDATAONLYACTIVE_MONTH + "=" + CheckedReportsParameterLine.MonthID.ToString() +
+                                        "&" + LANNOFENConstants.REPORTSERVER_ALLDATAONLYACTIVE_TYPE + "=" + CheckedReportsParameterLine.TypeID.ToString() +
+                                        "&" + LANNOFENConstants.REPORTSERVER_ALLDATAONLYACTIVE_PARAMETER;
                     string LurlStr = LANNOFENConstants.REPORTSERVER_URL + LANNOFENConstants.REPORTSERVER_REPORTNAME +
-                                        "&filialBalans=" + CheckedReportsParameterLine.DepartmentID.ToString() +
-                                        "&year=" + CheckedReportsParameterLine.YearID.ToString() +
-                                        "&month=" + CheckedReportsParameterLine.MonthID.ToString() +
-                                        "&regionList=" + LRegion;
+                                        "&" + LANNOFENConstants.REPORTSERVER_ALLDATAONLYACTIVE_FILIALBALANS + "=" + CheckedReportsParameterLine.DepartmentID.ToString() +
+                                        "&" + LANNOFENConstants.REPORTSERVER_ALLDATAONLYACTIVE_YEAR + "=" + CheckedReportsParameterLine.YearID.ToString() +
+                                        "&" + LANNOFENConstants.REPORTSERVER_ALLDATAONLYACTIVE_MONTH + "=" + CheckedReportsParameterLine.MonthID.ToString() +
+                                        "&" + LANNOFENConstants.REPORTSERVER_ALLDATAONLYACTIVE_ACTIVE_REGION_LIST + "=" + LRegion;
 
                     Response.Redirect(LurlAllDataStr);
                 }

@@ -1,4 +1,5 @@
 using LANNOFEN.Authentication;
+using LANNOFEN.Contents;
 using System;
 using System.Web;
 
@@ -83,10 +84,10 @@ namespace LANNOFEN.Pages
                 {
                     // Non-admins reuse lblFirst and lblSecond as headings for the two sections
                     // they can reach, "Данные" and "Отчеты".
-                    lblFirst.Text = "Данные";
+                    lblFirst.Text = LANNOFENConstants.NAVIGATION_USER_INPUT;
                     lblFirst.CssClass = "lblChangeUser";
                     lblFirst.Visible = true;
-                    lblSecond.Text = "Отчеты";
+                    lblSecond.Text = LANNOFENConstants.NAVIGATION_USER_REPORT;
                     lblSecond.CssClass = "lblChangeUser";
                     lblSecond.Visible = true;
                     lblThree.Visible = false;

@@ -1,5 +1,6 @@
 using LANNOFEN.Authentication;
 using LANNOFEN.Models;
+using LANNOFEN.Contents;
 using System;
 using System.Collections.Generic;
 using System.Web;
@@ -163,7 +164,7 @@ namespace LANNOFEN.Pages
             lcell = new TableHeaderCell();
             ImageButton lImageButtonNewUser = new ImageButton();
             lImageButtonNewUser.Enabled = false;
-            lImageButtonNewUser.ImageUrl = "~/Images/emty.png";
+            lImageButtonNewUser.ImageUrl = LANNOFENConstants.IMAGE_EMTY_32;
             lImageButtonNewUser.ID = "NewUser";
             // Only users with check rights get an enabled button that creates a new line. Everyone
             // else sees a disabled placeholder image.
@@ -171,7 +172,7 @@ namespace LANNOFEN.Pages
             {
                 lImageButtonNewUser.Visible = true;
                 lImageButtonNewUser.Enabled = true;
-                lImageButtonNewUser.ImageUrl = "~/Images/new.png";
+                lImageButtonNewUser.ImageUrl = LANNOFENConstants.IMAGE_NEW_RECORD;
                 lImageButtonNewUser.Click += new ImageClickEventHandler(this.lImageButton_Click);
             }
             lcell.ColumnSpan = 3;
@@ -206,9 +207,9 @@ namespace LANNOFEN.Pages
                 // expected as the first control of the last cell, and a row that does not match
                 // this is left unchanged.
                 if (((ReportsParameterLine)(e.Row.DataItem)).ReportIsCheckEconomic)
-                    lImageUrlStatus = "~/Images/locked.png";
+                    lImageUrlStatus = LANNOFENConstants.IMAGE_LOCKED;
                 else
-                    lImageUrlStatus = "~/Images/unlock.png";
+                    lImageUrlStatus = LANNOFENConstants.IMAGE_UNLOCK;
                 try
                 {
                     ((ImageButton)e.Row.Cells[e.Row.Cells.Count - 1].Controls[0]).ImageUrl = lImageUrlStatus;
@@ -280,7 +281,7 @@ namespace LANNOFEN.Pages
 
         protected void gvReportsParameterList_RowCommand(object sender, GridViewCommandEventArgs e)
         {
-            if (e.CommandName == "ShowReport")
+            if (e.CommandName == LANNOFENConstants.COMMAND_REPORTPARAMETER_SHOWREPORT)
             {
                 try
                 {
@@ -295,9 +296,9 @@ namespace LANNOFEN.Pages
 
                     // Report server parameters are built from the line's department, year, month
                     // and type. rc:Parameters=False hides the viewer's parameter pane.
-                    string lUrl = LANNOFEN.Contents.LANNOFENConstants.REPORTSERVER_URL + LANNOFEN.Contents.LANNOFENConstants.REPORTSERVER_REPORTNAME + "&filialBalans=" + lReportsParameterLine.DepartmentID.ToString() + "&year=" + lReportsParameterLine.YearID.ToString() +
-                        "&month=" + lReportsParameterLine.MonthID.ToString() + "&typeReport=" + lReportsParameterLine.TypeID.ToString() +
-                        "&rc:Parameters=False";
+                    string lUrl = LANNOFENConstants.REPORTSERVER_URL + LANNOFENConstants.REPORTSERVER_REPORTNAME + "&" + LANNOFENConstants.REPORTSERVER_ALLDATAONLYACTIVE_FILIALBALANS + "=" + lReportsParameterLine.DepartmentID.ToString() + "&" + LANNOFENConstants.REPORTSERVER_ALLDATAONLYACTIVE_YEAR + "=" + lReportsParameterLine.YearID.ToString() +
+                        "&" + LANNOFENConstants.REPORTSERVER_ALLDATAONLYACTIVE_MONTH + "=" + lReportsParameterLine.MonthID.ToString() + "&" + LANNOFENConstants.REPORTSERVER_ALLDATAONLYACTIVE_TYPE + "=" + lReportsParameterLine.TypeID.ToString() +
+                        "&" + LANNOFENConstants.REPORTSERVER_ALLDATAONLYACTIVE_PARAMETER;
 
                     List<RegionLine> lRegionLineList = ModelsManager.GetReportRegionList(lReportParameterID, AuthenticationManager.GetAuthenticationUserModel(Session).ID, false);
                     string lRegionList = "";
@@ -323,7 +324,7 @@ namespace LANNOFEN.Pages
                 }
             }
 
-            if (e.CommandName == "BlockReport")
+            if (e.CommandName == LANNOFENConstants.COMMAND_REPORTPARAMETER_BLOCKREPORT)
             {
                 try
                 {

@@ -6,6 +6,7 @@ using System.Web.UI.WebControls;
 
 using LANNOFEN.Models;
 using LANNOFEN.Authentication;
+using LANNOFEN.Contents;
 
 
 namespace LANNOFEN.Pages.Admin
@@ -77,7 +78,7 @@ namespace LANNOFEN.Pages.Admin
             {
                 // FUserLine lives in this page's ViewState. Later lookups by ID go through the
                 // list this page showed, not a fresh query.
-                FUserLine = UsersManager.GetUsers(1, AuthenticationManager.GetAuthenticationUserModel(Session).ID, true);
+                FUserLine = UsersManager.GetUsers(LANNOFENConstants.FORM_USERS_FOR_ADMIN, AuthenticationManager.GetAuthenticationUserModel(Session).ID, true);
                 GridViewUsersList.SelectedIndex = -1;
                 GridViewUsersList.DataSource = FUserLine;
                 GridViewUsersList.DataBind();
@@ -161,7 +162,7 @@ namespace LANNOFEN.Pages.Admin
             Text = new TableHeaderCell();
             ImageButton ibtn = new ImageButton();
             ibtn.Enabled = false ;
-            ibtn.ImageUrl = "~/Images/emty.png";
+            ibtn.ImageUrl = LANNOFENConstants.IMAGE_EMTY_32;
             // The fixed ID lets the button be re-created with the same ID on every postback, and
             // that is what lets its Click event be routed.
             ibtn.ID = "NewUser";
@@ -170,7 +171,7 @@ namespace LANNOFEN.Pages.Admin
             Text.ColumnSpan = 2;
             Text.Width = 67;
             ibtn.Enabled = true;
-            ibtn.ImageUrl = "~/Images/new.png";
+            ibtn.ImageUrl = LANNOFENConstants.IMAGE_NEW_RECORD;
             ibtn.Click += new ImageClickEventHandler(lImageButton_Click);
             Text.Controls.Add(ibtn);
 
@@ -211,9 +212,9 @@ namespace LANNOFEN.Pages.Admin
                 string lDeleted;
                 // The image in the last column shows the state: locked for deleted (blocked)
                 // users, unlocked otherwise.
-                if (((User)e.Row.DataItem).IsDeleted) lDeleted = "~/Images/locked.png";
+                if (((User)e.Row.DataItem).IsDeleted) lDeleted = LANNOFENConstants.IMAGE_LOCKED;
                 else
-                    lDeleted = "~/Images/unlock.png";
+                    lDeleted = LANNOFENConstants.IMAGE_UNLOCK;
 
                 // последняя ячейка отображает состояние блокировки пользователя
                 try { ((ImageButton)e.Row.Cells[e.Row.Cells.Count - 1].Controls[0]).ImageUrl = lDeleted; }

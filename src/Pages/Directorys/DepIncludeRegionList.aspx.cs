@@ -107,14 +107,14 @@ namespace LANNOFEN.Pages.Directorys
             // Переделано в шапке - на клавиатуре не подвиснуть со случайным нажатием на клавишу пробел
             ImageButton lImageButtonNew = new ImageButton();
             lImageButtonNew.Enabled = false;
-            lImageButtonNew.ImageUrl = @"~/Images/emty.png";
+            lImageButtonNew.ImageUrl = LANNOFENConstants.IMAGE_EMTY_32;
             // The fixed ID lets the rebuilt button match the posted click on a postback.
             lImageButtonNew.ID = "NewDepIncludeRegion";
             lImageButtonNew.Visible = true;
             lcell.Width = 32;
 
             lImageButtonNew.Enabled = true;
-            lImageButtonNew.ImageUrl = @"~/Images/new.png";
+            lImageButtonNew.ImageUrl = LANNOFENConstants.IMAGE_NEW_RECORD;
             lImageButtonNew.Click += new ImageClickEventHandler(lImageButton_Click);
             lcell.Controls.Add(lImageButtonNew);
             // Header layout: 300+100+80+100+32 = 612 total width across five cells.

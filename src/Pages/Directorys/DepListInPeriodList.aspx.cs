@@ -5,6 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Drawing;
 using LANNOFEN.Models;
+using LANNOFEN.Contents;
 namespace LANNOFEN.Pages.Directorys
 {
     public partial class DepListInPeriodList : System.Web.UI.Page
@@ -93,14 +94,14 @@ namespace LANNOFEN.Pages.Directorys
             HeaderCell = new TableHeaderCell();
             ImageButton lImageButton = new ImageButton();
             lImageButton.Enabled = false;
-            lImageButton.ImageUrl = ("~/Images/emty.png");
+            lImageButton.ImageUrl = LANNOFENConstants.IMAGE_EMTY_32;
             lImageButton.ID = "NewDepListInPeriod";
             lImageButton.Visible = true;
             HeaderCell.Width = 32;
             // These settings replace the disabled placeholder image set just above, so the button
             // is always enabled and shows the new-entry icon.
             lImageButton.Enabled = true;
-            lImageButton.ImageUrl = ("~/Images/new.png");
+            lImageButton.ImageUrl = LANNOFENConstants.IMAGE_NEW_RECORD;
             lImageButton.Click += new ImageClickEventHandler(lImageButton_Click);
             HeaderCell.Controls.Add(lImageButton);
             gridViewRow.Controls.Add(HeaderCell);

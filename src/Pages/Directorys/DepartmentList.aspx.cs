@@ -101,7 +101,7 @@ namespace LANNOFEN.Pages.Directorys
             // Переделано в шапке - на клавиатуре не подвиснуть со случайным нажатием на клавишу пробел
             ImageButton lImageButtonNew = new ImageButton();
             lImageButtonNew.Enabled = false;
-            lImageButtonNew.ImageUrl = @"~/Images/emty.png";
+            lImageButtonNew.ImageUrl = LANNOFENConstants.IMAGE_EMTY_32;
             // The fixed ID lets the rebuilt button on a postback match the posted click, so
             // lImageButton_Click fires.
             lImageButtonNew.ID = "NewDepartment";
@@ -109,7 +109,7 @@ namespace LANNOFEN.Pages.Directorys
             lcell.Width = 32;
 
             lImageButtonNew.Enabled = true;
-            lImageButtonNew.ImageUrl = @"~/Images/new.png";
+            lImageButtonNew.ImageUrl = LANNOFENConstants.IMAGE_NEW_RECORD;
             lImageButtonNew.Click += new ImageClickEventHandler(lImageButton_Click);
             lcell.Controls.Add(lImageButtonNew);
             // Header layout: 400+100+100+32 = 632 total width across four cells.

@@ -5,6 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using LANNOFEN.Models;
 using LANNOFEN.Authentication;
+using LANNOFEN.Contents;
 namespace LANNOFEN.Pages.Directorys
 {
     public partial class GetReportParameterForRKCU : System.Web.UI.Page
@@ -95,10 +96,10 @@ namespace LANNOFEN.Pages.Directorys
                     // month and year.
                     if (lResultString.Length > 0)
                     {
-                        lResultString = LANNOFEN.Contents.LANNOFENConstants.REPORTSERVER_URL + LANNOFEN.Contents.LANNOFENConstants.REPORTSERVER_REPORTNAME
-                                                    + "&year=" + lYearValue.ToString()
-                                                    + "&month=" + lMonthValue.ToString()
-                                                    + "&departmentList=" + lResultString;
+                        lResultString = LANNOFENConstants.REPORTSERVER_URL + LANNOFENConstants.REPORTSERVER_REPORTNAME
+                                                    + "&" + LANNOFENConstants.REPORTSERVER_ALLDATAONLYACTIVE_YEAR + "=" + lYearValue.ToString()
+                                                    + "&" + LANNOFENConstants.REPORTSERVER_ALLDATAONLYACTIVE_MONTH + "=" + lMonthValue.ToString()
+                                                    + "&" + LANNOFENConstants.REPORTSERVER_ALLDATAONLYACTIVE_ACTIVE_DEPARTMENT_LIST + "=" + lResultString;
                     }
                 }
             }

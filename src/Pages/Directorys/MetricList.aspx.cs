@@ -4,6 +4,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using LANNOFEN.Models;
+using LANNOFEN.Contents;
 using System.Drawing;
 namespace LANNOFEN.Pages.Directorys
 {
@@ -117,7 +118,7 @@ namespace LANNOFEN.Pages.Directorys
             HeaderCell = new TableHeaderCell();
             ImageButton lImageButton = new ImageButton();
             lImageButton.Enabled = false;
-            lImageButton.ImageUrl = ("~/Images/emty.png");
+            lImageButton.ImageUrl = LANNOFENConstants.IMAGE_EMTY_32;
             lImageButton.ID = "NewMetric";
             lImageButton.Visible = true;
             HeaderCell.Width = 32;
@@ -125,7 +126,7 @@ namespace LANNOFEN.Pages.Directorys
             // These settings override the disabled placeholder set just above, so the button
             // always ends up enabled with the new-item icon.
             lImageButton.Enabled = true;
-            lImageButton.ImageUrl = ("~/Images/new.png");
+            lImageButton.ImageUrl = LANNOFENConstants.IMAGE_NEW_RECORD;
             lImageButton.Click += new ImageClickEventHandler(lImageButton_Click);
             HeaderCell.Controls.Add(lImageButton);
             gridViewRow.Controls.Add(HeaderCell);

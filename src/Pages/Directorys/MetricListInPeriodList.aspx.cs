@@ -5,6 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Drawing;
 using LANNOFEN.Models;
+using LANNOFEN.Contents;
 namespace LANNOFEN.Pages.Directorys
 {
     public partial class MetricListInPeriodList : System.Web.UI.Page
@@ -76,14 +77,14 @@ namespace LANNOFEN.Pages.Directorys
             HeaderCell = new TableHeaderCell();
             ImageButton lImageButton = new ImageButton();
             lImageButton.Enabled = false;
-            lImageButton.ImageUrl = ("~/Images/emty.png");
+            lImageButton.ImageUrl = LANNOFENConstants.IMAGE_EMTY_32;
             lImageButton.ID = "NewMetricListInPeriod";
             lImageButton.Visible = true;
             HeaderCell.Width = 32;
             // These settings override the disabled placeholder set just above, so the button ends
             // up enabled.
             lImageButton.Enabled = true;
-            lImageButton.ImageUrl = ("~/Images/new.png");
+            lImageButton.ImageUrl = LANNOFENConstants.IMAGE_NEW_RECORD;
             lImageButton.Click += new ImageClickEventHandler(lImageButton_Click);
             HeaderCell.Controls.Add(lImageButton);
             gridViewRow.Controls.Add(HeaderCell);

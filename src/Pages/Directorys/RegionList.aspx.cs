@@ -112,13 +112,13 @@ namespace LANNOFEN.Pages.Directorys
             SSheaderTableCell = new TableHeaderCell();
             ImageButton lImageButton = new ImageButton();
             lImageButton.Enabled = false;
-            lImageButton.ImageUrl = "~/Images/emty.png";
+            lImageButton.ImageUrl = LANNOFENConstants.IMAGE_EMTY_32;
             lImageButton.ID = "NewRegion";
             lImageButton.Visible = true;
             SSheaderTableCell.Width = Unit.Pixel(32);
 
             lImageButton.Enabled = true;
-            lImageButton.ImageUrl = "~/Images/new.png";
+            lImageButton.ImageUrl = LANNOFENConstants.IMAGE_NEW_RECORD;
             lImageButton.Click += new ImageClickEventHandler(lImageButton_Click);
             SSheaderTableCell.Controls.Add(lImageButton);
 
