@@ -166,13 +166,13 @@ namespace LANNOFEN.Authentication
             if ((this.UserFlag & 32) == 32) this.CheckRKCU = true;
             else this.CheckRKCU = false;
 
-            if ((this.UserFlag & 4) == 4) this.CheckEconomicDepartment = true;
+            if ((this.UserFlag & (long)Authentication.UserFlag.Economic) == (long)Authentication.UserFlag.Economic) this.CheckEconomicDepartment = true;
             else this.CheckEconomicDepartment = false;
 
-            if ((this.UserFlag & 8) == 8) this.CheckFilialDepartment = true;
+            if ((this.UserFlag & (long)Authentication.UserFlag.Filial) == (long)Authentication.UserFlag.Filial) this.CheckFilialDepartment = true;
             else this.CheckFilialDepartment = false;
 
-            if ((this.UserFlag & 16) == 16) this.CheckRegionDirection = true;
+            if ((this.UserFlag & (long)Authentication.UserFlag.Region) == (long)Authentication.UserFlag.Region) this.CheckRegionDirection = true;
             else this.CheckRegionDirection = false;
         }
     }

@@ -167,9 +167,9 @@ namespace LANNOFEN.Models
         public void SetFlagFields()
         {
             // Each bit is tested on its own, so the three booleans are independent of each other.
-            if ((ReportFlag & 1) == 1) { ReportIsCheckEconomic = true; } else { ReportIsCheckEconomic = false; }
-            if ((ReportFlag & 2) == 2) { ReportIsCheckFilial = true; } else { ReportIsCheckFilial = false; }
-            if ((ReportFlag & 4) == 4) { ReportIsCheckRegion = true; } else { ReportIsCheckRegion = false; }
+            if ((ReportFlag & (long)BlokListReportData.Economic) == (long)BlokListReportData.Economic) { ReportIsCheckEconomic = true; } else { ReportIsCheckEconomic = false; }
+            if ((ReportFlag & (long)BlokListReportData.Filial) == (long)BlokListReportData.Filial) { ReportIsCheckFilial = true; } else { ReportIsCheckFilial = false; }
+            if ((ReportFlag & (long)BlokListReportData.Region) == (long)BlokListReportData.Region) { ReportIsCheckRegion = true; } else { ReportIsCheckRegion = false; }
         }
 
         /// <summary>
@@ -178,7 +178,7 @@ namespace LANNOFEN.Models
         public void SetReportIsCheckEconomic()
         {
             // Setting bit 1 leaves the other bits unchanged; for example 4 becomes 5.
-            ReportFlag = ReportFlag | 1;
+            ReportFlag = ReportFlag | (long)BlokListReportData.Economic;
             SetFlagFields();
         }
 
@@ -188,7 +188,7 @@ namespace LANNOFEN.Models
         public void SetReportIsUnCheckEconomic()
         {
             // Clearing bit 1 leaves the other bits unchanged; for example 7 becomes 6.
-            ReportFlag = ReportFlag & ~1;
+            ReportFlag = ReportFlag & ~(long)BlokListReportData.Economic;
             SetFlagFields();
         }
 
@@ -198,7 +198,7 @@ namespace LANNOFEN.Models
         public void SetReportIsCheckFilial()
         {
             // Sets bit 2 and leaves the other bits unchanged.
-            ReportFlag = ReportFlag | 2;
+            ReportFlag = ReportFlag | (long)BlokListReportData.Filial;
             SetFlagFields();
         }
 
@@ -208,7 +208,7 @@ namespace LANNOFEN.Models
         public void SetReportIsUnCheckFilial()
         {
             // Clears bit 2 only.
-            ReportFlag = ReportFlag & ~2;
+            ReportFlag = ReportFlag & ~(long)BlokListReportData.Filial;
             SetFlagFields();
         }
 
@@ -218,7 +218,7 @@ namespace LANNOFEN.Models
         public void SetReportIsCheckRegion()
         {
             // Sets bit 4; for example 1 becomes 5.
-            ReportFlag = ReportFlag | 4;
+            ReportFlag = ReportFlag | (long)BlokListReportData.Region;
             SetFlagFields();
         }
 
@@ -228,7 +228,7 @@ namespace LANNOFEN.Models
         public void SetReportIsUnCheckRegion()
         {
             // Clears bit 4 only.
-            ReportFlag = ReportFlag & ~4;
+            ReportFlag = ReportFlag & ~(long)BlokListReportData.Region;
             SetFlagFields();
         }
         #endregion

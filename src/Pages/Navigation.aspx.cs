@@ -126,7 +126,7 @@ namespace LANNOFEN.Pages
                 {
                     Response.Redirect("~/Pages/Directorys/GetReportParameterForRKCU.aspx");
                 }
-                else if ((lUser.UserFlag & 4L) == 4L)
+                else if ((lUser.UserFlag & (long)Authentication.UserFlag.Economic) == (long)Authentication.UserFlag.Economic)
                 {
                     Response.Redirect(System.Configuration.ConfigurationManager.AppSettings["ReportServerUrl"] + "Reports/Pages/Folder.aspx?ItemPath=%2fLANNOFEN");
                 }

@@ -91,8 +91,8 @@ namespace LANNOFEN.Pages.Admin
             FChangeUser.Phone = tbPhone.Text;
             // биты UserFlag, как их разбирает User.SetFlagFields
             FChangeUser.UserFlag = (cbCheckAutoPassword.Checked ? 1 : 0) | (cbCheckAddNewReportParameter.Checked ? 2 : 0)
-                | (cbCheckEconomicDepartment.Checked ? 4 : 0) | (cbCheckFilialDepartment.Checked ? 8 : 0)
-                | (cbCheckRegionDirection.Checked ? 16 : 0) | (cbCheckRKCU.Checked ? 32 : 0);
+                | (cbCheckEconomicDepartment.Checked ? (long)Authentication.UserFlag.Economic : 0) | (cbCheckFilialDepartment.Checked ? (long)Authentication.UserFlag.Filial : 0)
+                | (cbCheckRegionDirection.Checked ? (long)Authentication.UserFlag.Region : 0) | (cbCheckRKCU.Checked ? 32 : 0);
 
             try
             {

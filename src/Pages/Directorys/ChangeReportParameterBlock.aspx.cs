@@ -175,7 +175,7 @@ namespace LANNOFEN.Pages.Directorys
                 {
                     // Each permission bit is tested on its own. A user holding several of the bits
                     // 16, 8 and 4 gets each matching group of buttons.
-                    if ((FActiveUser.UserFlag & 16L) == 16L)
+                    if ((FActiveUser.UserFlag & (long)Authentication.UserFlag.Region) == (long)Authentication.UserFlag.Region)
                     {
                         // Если есть права "Выставление признака заполнения данных дирекцией"
                         btnOne.Text = "Заполнено дирекцией";
@@ -192,7 +192,7 @@ namespace LANNOFEN.Pages.Directorys
 
                     // Bit 8 shows either the mark button or the unmark button for the filial flag,
                     // never both.
-                    if ((FActiveUser.UserFlag & 8L) == 8L)
+                    if ((FActiveUser.UserFlag & (long)Authentication.UserFlag.Filial) == (long)Authentication.UserFlag.Filial)
                     {
                         // Если есть права "Выставление признака заполнения данных филиалом"
                         if (CheckedReportsParameterLine.ReportIsCheckRegion)
@@ -247,7 +247,7 @@ namespace LANNOFEN.Pages.Directorys
 
                     // This block runs after the bit 8 block. For a user with both bits, its
                     // lblUnCheck text and visibility replace the ones set above.
-                    if ((FActiveUser.UserFlag & 4L) == 4L)
+                    if ((FActiveUser.UserFlag & (long)Authentication.UserFlag.Economic) == (long)Authentication.UserFlag.Economic)
                     {
                         // Если есть права "Выставление признака проверки от имени филиала"
                         lSt = "";
