@@ -14,84 +14,84 @@ namespace LANNOFEN.Models
     [Serializable]
     public class BlockReportParameterHistoryLine
     {
-        private int n_displayID;
-        private int n_displayReportParameterID;
-        private int n_displayUserID;
-        private string n_displayUserFullName;
-        private int n_displayRoleID;
-        private string n_displayRoleName;
-        private int n_displayDepartmentID;
-        private string n_displayDepartmentName;
-        private string n_displayOfficeName;
-        private long n_displayBlockValue;
-        private string n_displayOperationDesription;
-        private string n_displayOperationData;
-        private string n_displayComment;
+        private int m_ID;
+        private int m_ReportParameterID;
+        private int m_UserID;
+        private string m_UserFullName;
+        private int m_RoleID;
+        private string m_RoleName;
+        private int m_DepartmentID;
+        private string m_DepartmentName;
+        private string m_OfficeName;
+        private long m_BlockValue;
+        private string m_OperationDesription;
+        private string m_OperationData;
+        private string m_Comment;
 
         public int ID
         {
-            get => n_displayID;
-            private set => n_displayID = value;
+            get => m_ID;
+            private set => m_ID = value;
         }
         public int ReportParameterID
         {
-            get => n_displayReportParameterID;
-            set => n_displayReportParameterID = value;
+            get => m_ReportParameterID;
+            set => m_ReportParameterID = value;
         }
         public int UserID
         {
-            get => n_displayUserID;
-            set => n_displayUserID = value;
+            get => m_UserID;
+            set => m_UserID = value;
         }
         public string UserFullName
         {
-            get => n_displayUserFullName;
-            set => n_displayUserFullName = value;
+            get => m_UserFullName;
+            set => m_UserFullName = value;
         }
         public int RoleID
         {
-            get => n_displayRoleID;
-            set => n_displayRoleID = value;
+            get => m_RoleID;
+            set => m_RoleID = value;
         }
         public string RoleName
         {
-            get => n_displayRoleName;
-            set => n_displayRoleName = value;
+            get => m_RoleName;
+            set => m_RoleName = value;
         }
         public int DepartmentID
         {
-            get => n_displayDepartmentID;
-            set => n_displayDepartmentID = value;
+            get => m_DepartmentID;
+            set => m_DepartmentID = value;
         }
         public string DepartmentName
         {
-            get => n_displayDepartmentName;
-            set => n_displayDepartmentName = value;
+            get => m_DepartmentName;
+            set => m_DepartmentName = value;
         }
         public string OfficeName
         {
-            get => n_displayOfficeName;
-            set => n_displayOfficeName = value;
+            get => m_OfficeName;
+            set => m_OfficeName = value;
         }
         public long BlockValue
         {
-            get => n_displayBlockValue;
-            set => n_displayBlockValue = value;
+            get => m_BlockValue;
+            set => m_BlockValue = value;
         }
         public string OperationDesription
         {
-            get => n_displayOperationDesription;
-            set => n_displayOperationDesription = value;
+            get => m_OperationDesription;
+            set => m_OperationDesription = value;
         }
         public string OperationData
         {
-            get => n_displayOperationData;
-            set => n_displayOperationData = value;
+            get => m_OperationData;
+            set => m_OperationData = value;
         }
         public string Comment
         {
-            get => n_displayComment;
-            set => n_displayComment = value;
+            get => m_Comment;
+            set => m_Comment = value;
         }
 
         public BlockReportParameterHistoryLine(int AID, int AReportParameterID, int AUserID, string AUserFullName, int ARoleID, string ARoleName, int ADepartmentID, string ADepartmentName, string AOfficeName, long ABlockValue, string AOperationDesription, string AOperationData, string AComment)
@@ -885,7 +885,7 @@ namespace LANNOFEN.Models
             using (var fReader = ACommand.ExecuteReader())
             {
                 while (fReader.Read())
-                    fList.Add(new MetricListInPeriodLine(Convert.ToInt32(fReader["ID"]), Convert.ToInt32(fReader["MounthID"]), ReadReportsText(fReader, "MonthName"), Convert.ToInt32(fReader["YearID"]), ReadReportsText(fReader, "YearName"), fReader["DateIn"] != DBNull.Value ? (DateTime)fReader["DateIn"] : DateTime.Today, fReader["Flag"] != DBNull.Value ? Convert.ToInt32(fReader["Flag"]) : 0));
+                    fList.Add(new MetricListInPeriodLine(Convert.ToInt32(fReader["ID"]), Convert.ToInt32(fReader["MounthID"]), ReadText(fReader, "MonthName"), Convert.ToInt32(fReader["YearID"]), ReadText(fReader, "YearName"), fReader["DateIn"] != DBNull.Value ? (DateTime)fReader["DateIn"] : DateTime.Today, fReader["Flag"] != DBNull.Value ? Convert.ToInt32(fReader["Flag"]) : 0));
             }
             return fList;
         }
@@ -936,7 +936,7 @@ namespace LANNOFEN.Models
             using (var fReader = ACommand.ExecuteReader())
             {
                 while (fReader.Read())
-                    fList.Add(new MetricIDInPeriodLine(Convert.ToInt32(fReader["ID"]), Convert.ToInt32(fReader["MetricListInPeriodID"]), Convert.ToInt32(fReader["MetricID"]), ReadReportsText(fReader, "MetricName"), ReadReportsText(fReader, "MetricSort"), ReadReportsText(fReader, "MetricCode"), ReadReportsText(fReader, "MetricScreenCode"), fReader["MetricFlag"] != DBNull.Value ? Convert.ToInt64(fReader["MetricFlag"]) : 0L, fReader["Flag"] != DBNull.Value ? Convert.ToInt32(fReader["Flag"]) : 0));
+                    fList.Add(new MetricIDInPeriodLine(Convert.ToInt32(fReader["ID"]), Convert.ToInt32(fReader["MetricListInPeriodID"]), Convert.ToInt32(fReader["MetricID"]), ReadText(fReader, "MetricName"), ReadText(fReader, "MetricSort"), ReadText(fReader, "MetricCode"), ReadText(fReader, "MetricScreenCode"), fReader["MetricFlag"] != DBNull.Value ? Convert.ToInt64(fReader["MetricFlag"]) : 0L, fReader["Flag"] != DBNull.Value ? Convert.ToInt32(fReader["Flag"]) : 0));
             }
             return fList;
         }
@@ -1104,7 +1104,7 @@ namespace LANNOFEN.Models
             using (var fReader = ACommand.ExecuteReader())
             {
                 while (fReader.Read())
-                    fList.Add(new MetricFunctionInPeriodLine(Convert.ToInt32(fReader["ID"]), Convert.ToInt32(fReader["MetricListInPeriodID"]), Convert.ToInt32(fReader["CalcMetricID"]), fReader["CalcMetricFlag"] != DBNull.Value ? Convert.ToInt64(fReader["CalcMetricFlag"]) : 0L, Convert.ToInt32(fReader["SumMetricID"]), ReadReportsText(fReader, "SumMetricName"), ReadReportsText(fReader, "SumMetricSort"), ReadReportsText(fReader, "SumMetricCode"), ReadReportsText(fReader, "SumMetricScreenCode"), fReader["SumMetricFlag"] != DBNull.Value ? Convert.ToInt64(fReader["SumMetricFlag"]) : 0L, Convert.ToInt32(fReader["SumMetricDK"]), true));
+                    fList.Add(new MetricFunctionInPeriodLine(Convert.ToInt32(fReader["ID"]), Convert.ToInt32(fReader["MetricListInPeriodID"]), Convert.ToInt32(fReader["CalcMetricID"]), fReader["CalcMetricFlag"] != DBNull.Value ? Convert.ToInt64(fReader["CalcMetricFlag"]) : 0L, Convert.ToInt32(fReader["SumMetricID"]), ReadText(fReader, "SumMetricName"), ReadText(fReader, "SumMetricSort"), ReadText(fReader, "SumMetricCode"), ReadText(fReader, "SumMetricScreenCode"), fReader["SumMetricFlag"] != DBNull.Value ? Convert.ToInt64(fReader["SumMetricFlag"]) : 0L, Convert.ToInt32(fReader["SumMetricDK"]), true));
             }
             return fList;
         }
@@ -1185,7 +1185,7 @@ namespace LANNOFEN.Models
             using (var fReader = ACommand.ExecuteReader())
             {
                 while (fReader.Read())
-                    fList.Add(new ReportsParameterLine(Convert.ToInt32(fReader["ReportParameterID"]), Convert.ToInt32(fReader["MonthID"]), ReadReportsText(fReader, "MonthName"), Convert.ToInt32(fReader["YearID"]), ReadReportsText(fReader, "YearName"), Convert.ToInt32(fReader["TypeID"]), ReadReportsText(fReader, "TypeReportName"), ReadReportsText(fReader, "ViewType"), Convert.ToInt32(fReader["DepartmentID"]), ReadReportsText(fReader, "DepartmentCode"), ReadReportsText(fReader, "DepartmentName"), ReadReportsText(fReader, "DepartmentCategory"), ReadReportsText(fReader, "DepartmentSort"), Convert.ToInt32(fReader["ContractorID"]), fReader["ReportFlag"] != DBNull.Value ? Convert.ToInt64(fReader["ReportFlag"]) : 0L, ReadReportsText(fReader, "Comment")));
+                    fList.Add(new ReportsParameterLine(Convert.ToInt32(fReader["ReportParameterID"]), Convert.ToInt32(fReader["MonthID"]), ReadText(fReader, "MonthName"), Convert.ToInt32(fReader["YearID"]), ReadText(fReader, "YearName"), Convert.ToInt32(fReader["TypeID"]), ReadText(fReader, "TypeReportName"), ReadText(fReader, "ViewType"), Convert.ToInt32(fReader["DepartmentID"]), ReadText(fReader, "DepartmentCode"), ReadText(fReader, "DepartmentName"), ReadText(fReader, "DepartmentCategory"), ReadText(fReader, "DepartmentSort"), Convert.ToInt32(fReader["ContractorID"]), fReader["ReportFlag"] != DBNull.Value ? Convert.ToInt64(fReader["ReportFlag"]) : 0L, ReadText(fReader, "Comment")));
             }
             return fList;
         }
@@ -1276,7 +1276,7 @@ namespace LANNOFEN.Models
                 using (var fReader = fCommand.ExecuteReader())
                 {
                     while (fReader.Read())
-                        fList.Add(new BlockReportParameterHistoryLine(Convert.ToInt32(fReader["ID"]), Convert.ToInt32(fReader["ReportParameterID"]), Convert.ToInt32(fReader["UserID"]), ReadReportsText(fReader, "UserFullName"), fReader["RoleID"] != DBNull.Value ? Convert.ToInt32(fReader["RoleID"]) : -1, ReadReportsText(fReader, "RoleName"), fReader["DepartmentID"] != DBNull.Value ? Convert.ToInt32(fReader["DepartmentID"]) : -1, ReadReportsText(fReader, "DepartmentName"), ReadReportsText(fReader, "OfficeName"), Convert.ToInt64(fReader["BlockValue"]), ReadReportsText(fReader, "OperationDesription"), ReadReportsText(fReader, "OperationData"), ReadReportsText(fReader, "Comment")));
+                        fList.Add(new BlockReportParameterHistoryLine(Convert.ToInt32(fReader["ID"]), Convert.ToInt32(fReader["ReportParameterID"]), Convert.ToInt32(fReader["UserID"]), ReadText(fReader, "UserFullName"), fReader["RoleID"] != DBNull.Value ? Convert.ToInt32(fReader["RoleID"]) : -1, ReadText(fReader, "RoleName"), fReader["DepartmentID"] != DBNull.Value ? Convert.ToInt32(fReader["DepartmentID"]) : -1, ReadText(fReader, "DepartmentName"), ReadText(fReader, "OfficeName"), Convert.ToInt64(fReader["BlockValue"]), ReadText(fReader, "OperationDesription"), ReadText(fReader, "OperationData"), ReadText(fReader, "Comment")));
                 }
             }
             return fList;
@@ -1359,7 +1359,7 @@ namespace LANNOFEN.Models
             using (var fReader = ACommand.ExecuteReader())
             {
                 while (fReader.Read())
-                    fList.Add(new RegionLine(Convert.ToInt32(fReader["ID"]), ReadReportsText(fReader, "RegionName"), ReadReportsText(fReader, "RegionCode"), ReadReportsText(fReader, "RegionSort"), AWithUserFlag && fReader["RegionUserFlag"] != DBNull.Value ? Convert.ToInt64(fReader["RegionUserFlag"]) : 0L));
+                    fList.Add(new RegionLine(Convert.ToInt32(fReader["ID"]), ReadText(fReader, "RegionName"), ReadText(fReader, "RegionCode"), ReadText(fReader, "RegionSort"), AWithUserFlag && fReader["RegionUserFlag"] != DBNull.Value ? Convert.ToInt64(fReader["RegionUserFlag"]) : 0L));
             }
             return fList;
         }
@@ -1396,7 +1396,7 @@ namespace LANNOFEN.Models
                 {
                     while (fReader.Read())
                     {
-                        DinamicMetricReportLine fLine = new DinamicMetricReportLine(Convert.ToInt64(fReader["MetricID"]), ReadReportsText(fReader, "MetricName"), ReadReportsText(fReader, "MetricCode"), ReadReportsText(fReader, "MetricSort"), ReadReportsText(fReader, "MetricScreenCode"), fReader["MetricFlag"] != DBNull.Value ? Convert.ToInt64(fReader["MetricFlag"]) : 0L);
+                        DinamicMetricReportLine fLine = new DinamicMetricReportLine(Convert.ToInt64(fReader["MetricID"]), ReadText(fReader, "MetricName"), ReadText(fReader, "MetricCode"), ReadText(fReader, "MetricSort"), ReadText(fReader, "MetricScreenCode"), fReader["MetricFlag"] != DBNull.Value ? Convert.ToInt64(fReader["MetricFlag"]) : 0L);
                         foreach (RegionLine fRegion in ARegionList)
                         {
                             string fNumber = fRegion.RegionID.ToString();
@@ -1414,7 +1414,7 @@ namespace LANNOFEN.Models
             return AReader[AColumn] != DBNull.Value ? Convert.ToDouble(AReader[AColumn]) : (double?)null;
         }
 
-        private static string ReadReportsText(SqlDataReader AReader, string AColumn)
+        private static string ReadText(SqlDataReader AReader, string AColumn)
         {
             return AReader[AColumn] != DBNull.Value ? AReader[AColumn].ToString() : string.Empty;
         }
@@ -1437,7 +1437,7 @@ namespace LANNOFEN.Models
                 using (var fReader = fCommand.ExecuteReader())
                 {
                     while (fReader.Read())
-                        fList.Add(new UserBalanceCheckLine(Convert.ToInt32(fReader["RegionID"]), Convert.ToInt32(fReader["UserID"]), fReader["BalanceRegionID"] != DBNull.Value ? Convert.ToInt32(fReader["BalanceRegionID"]) : (int?)null, ReadReportsText(fReader, "BalanceRegionName"), ReadReportsText(fReader, "BalanceRegionCode"), ReadReportsText(fReader, "BalanceRegionSort"), Convert.ToInt64(fReader["Flag"])));
+                        fList.Add(new UserBalanceCheckLine(Convert.ToInt32(fReader["RegionID"]), Convert.ToInt32(fReader["UserID"]), fReader["BalanceRegionID"] != DBNull.Value ? Convert.ToInt32(fReader["BalanceRegionID"]) : (int?)null, ReadText(fReader, "BalanceRegionName"), ReadText(fReader, "BalanceRegionCode"), ReadText(fReader, "BalanceRegionSort"), Convert.ToInt64(fReader["Flag"])));
                 }
             }
             return fList;

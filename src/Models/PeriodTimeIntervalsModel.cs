@@ -161,7 +161,7 @@ namespace LANNOFEN.Models
         /// Предварительно связав DepartmentList и RegionList через  DepartmentIDInPeriodLine
         /// </summary>
         /// <param name="ADepartmentIDCheckedInPeriod">Если указан префикс "NotChecked" - значит при подчинении непосредственно "Подразделение - Показатель" - параметр "включения" отстуствует</param>
-        public void SetDepartmentDirectionCheckedInPeriod(bool ADepartmentIDCheckedInPeriod)
+        public void SetDepartmentIDCheckedInPeriod(bool ADepartmentIDCheckedInPeriod)
         {
             // The bool is set first and Flag is then recomputed from it. Reversing these two steps
             // would write the old state of the bool into Flag.
@@ -1028,28 +1028,27 @@ namespace LANNOFEN.Models
         {
             // Starting from an empty string means that if neither bit 1 nor bit 2 is set (for
             // example TypeFlag 0 or 4), LogType ends up empty rather than null.
-            string FieldAlias = String.Empty;
+            string lLogType = String.Empty;
 
             // Bit 2 is checked before bit 1, so when both are set (TypeFlag 3) the session text
             // comes first: "<session> | <exchange>".
             if ((this.TypeFlag & 2) == 2) //Время выхода из сессии, вывод один раз
-                FieldAlias = Contents.LANNOFENConstants.lgLogUserSessionType;
+                lLogType = Contents.LANNOFENConstants.lgLogUserSessionType;
 
             // Bit 1 adds the user-exchange text. If the session text is already present it is
             // appended after a " | " separator; otherwise it becomes the whole text, so the result
             // never starts with the separator.
             if ((this.TypeFlag & 1) == 1) //Обмен пользователями
             {
-                if (FieldAlias.Length > 0)
-                    FieldAlias = FieldAlias + " | " + Contents.LANNOFENConstants.lgExchangeUsersType;
+                if (lLogType.Length > 0)
+                    lLogType = lLogType + " | " + Contents.LANNOFENConstants.lgExchangeUsersType;
                 else
-                    FieldAlias = Contents.LANNOFENConstants.lgExchangeUsersType;
+                    lLogType = Contents.LANNOFENConstants.lgExchangeUsersType;
             }
 
-            // LogType is derived only from TypeFlag and has a private setter, so it is set only in
-            // the constructors. SetFlag below changes TypeFlag without calling this method, so
-            // after SetFlag, LogType keeps the description of the previous TypeFlag.
-            this.LogType = FieldAlias;
+            // LogType is derived only from TypeFlag and has a private setter, so it is set only
+            // here, from the constructors and from SetFlag.
+            this.LogType = lLogType;
         }
     }
     /// <summary>

@@ -210,7 +210,7 @@ namespace LANNOFEN.Pages
 
                 DataRow LRow;
                 List<RegionLine> LBlockFlagList;
-                long? LUserFlag;
+                long? LFactID;
                 double? LValue;
 
                 if (ADinamicMetricReportLine.Count > 0)
@@ -232,8 +232,8 @@ namespace LANNOFEN.Pages
 
                         foreach (RegionLine lRegionLine in ADinamicRegionLine)
                         {
-                            LUserFlag = LMetricReportLine.MetricRegionFactList.Find(Line => Line.RegionDirectionID == lRegionLine.RegionID).FactID;
-                            if (LUserFlag.HasValue) LRow["FactID" + lRegionLine.RegionID.ToString()] = LUserFlag;
+                            LFactID = LMetricReportLine.MetricRegionFactList.Find(Line => Line.RegionDirectionID == lRegionLine.RegionID).FactID;
+                            if (LFactID.HasValue) LRow["FactID" + lRegionLine.RegionID.ToString()] = LFactID;
                             else LRow["FactID" + lRegionLine.RegionID.ToString()] = DBNull.Value;
 
                             // the fact line in the session keeps the flag too: UpdateCellData writes no closed region
@@ -541,10 +541,10 @@ namespace LANNOFEN.Pages
                     LResponseStr = AMetricID.ToString() + "~" + LNameProperty + LRegionID.ToString() + "~" + LNewValue.ToString();
                     if (LDinamicMetricFunctionList != null)
                     {
-                        List<MetricFunctionLine> lCalculatedMetricID = LDinamicMetricFunctionList.FindAll(Line => Line.SumMetricID == LMetricData.MetricID);
-                        if (lCalculatedMetricID != null && lCalculatedMetricID.Count > 0)
+                        List<MetricFunctionLine> lCalculatedMetricList = LDinamicMetricFunctionList.FindAll(Line => Line.SumMetricID == LMetricData.MetricID);
+                        if (lCalculatedMetricList != null && lCalculatedMetricList.Count > 0)
                         {
-                            foreach (MetricFunctionLine lCalculatedMetricLine in lCalculatedMetricID)
+                            foreach (MetricFunctionLine lCalculatedMetricLine in lCalculatedMetricList)
                             {
                                 List<MetricFunctionLine> LCalculeList = LDinamicMetricFunctionList.FindAll(Line => Line.CalcMetricID == lCalculatedMetricLine.CalcMetricID);
                                 DinamicMetricReportLine LNewMetricData = LDinamicMetricReportList.Find(lMetric => lMetric.MetricID == lCalculatedMetricLine.CalcMetricID);

@@ -118,7 +118,7 @@ namespace LANNOFEN.Pages.Admin
         {
             if (gvUserBalanceCheckList != null && gvUserBalanceCheckList.Rows.Count > 0)
             {
-                int regionID, userID, departmentID;
+                int balanceRegionID, userID, regionID;
                 long balanceCheck;
                 UserBalanceCheckLine ubcl;
                 CheckBox cb;
@@ -128,7 +128,7 @@ namespace LANNOFEN.Pages.Admin
                     // Если строка требуемого типа
                     if (aRow.RowType == DataControlRowType.DataRow)
                     {
-                        regionID = 0; userID = 0; departmentID = 0;// все нули - так как значения когда они еще не присвоились        
+                        balanceRegionID = 0; userID = 0; regionID = 0;// все нули - так как значения когда они еще не присвоились        
                         balanceCheck = 0;
                         ubcl = null;
                         cb = null;
@@ -160,9 +160,9 @@ namespace LANNOFEN.Pages.Admin
                         // Int32.Parse throws on non-numeric label text. That case reaches
                         // Application_Error and the error page.
                         if ((lbl != null) && (lbl.Text.Length > 0))
-                            regionID = Int32.Parse(lbl.Text);
+                            balanceRegionID = Int32.Parse(lbl.Text);
                         else
-                            regionID = -1;
+                            balanceRegionID = -1;
                         lbl = null;
                         lbl = (Label)(aRow.FindControl("lblUserID"));
                         if ((lbl != null) && (lbl.Text.Length > 0))
@@ -170,14 +170,12 @@ namespace LANNOFEN.Pages.Admin
                         else
                             userID = -1;
                         lbl = null;
-                        // The label named lblRegionID feeds departmentID. The constructor argument
-                        // order is departmentID, userID, regionID.
                         lbl = (Label)(aRow.FindControl("lblRegionID"));
                         if ((lbl != null) && (lbl.Text.Length > 0))
-                            departmentID = Int32.Parse(lbl.Text);
+                            regionID = Int32.Parse(lbl.Text);
                         else
-                            departmentID = -1;
-                        ubcl = new UserBalanceCheckLine(departmentID, userID, regionID, "", "", "",
+                            regionID = -1;
+                        ubcl = new UserBalanceCheckLine(regionID, userID, balanceRegionID, "", "", "",
                             balanceCheck);
                         // An existing record is recognised by a positive BalanceRegionID. An empty
                         // or missing label gives -1, so that row is inserted as new.

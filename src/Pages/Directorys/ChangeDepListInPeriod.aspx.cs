@@ -274,7 +274,7 @@ namespace LANNOFEN.Pages.Directorys
                                 // When no row matches the department ID, Find returns null and the
                                 // exception is swallowed, so that row's checkbox state is lost
                                 // without any message.
-                                lDepartmentIDInPeriodLine.SetDepartmentDirectionCheckedInPeriod(lChekDepartmentID);                                
+                                lDepartmentIDInPeriodLine.SetDepartmentIDCheckedInPeriod(lChekDepartmentID);                                
                             }
                             catch
                             {

@@ -363,7 +363,7 @@ namespace LANNOFEN.Pages.Directorys
 
             // The ID before saving decides whether the log says update or insert, even if the
             // insert later changes the ID.
-            int lCountMetricListInPeriod = FChangeMetricListInPeriod.ID;
+            int lOldID = FChangeMetricListInPeriod.ID;
 
             if (lExecuteOk)
             {
@@ -425,7 +425,7 @@ namespace LANNOFEN.Pages.Directorys
                 if (lExecuteOk)
                 {
                     ModelsManager.AddChangeMetricListInPeriodLineInSession(Session, FChangeMetricListInPeriod);
-                    if (lCountMetricListInPeriod > 0)
+                    if (lOldID > 0)
                     {
                         // The number passed to GetLogMessage differs by outcome: 3 for an update,
                         // 4 for an insert, and 2 for any failure.
@@ -442,7 +442,7 @@ namespace LANNOFEN.Pages.Directorys
                 }
                 else
                 {
-                    if (lCountMetricListInPeriod > 0)
+                    if (lOldID > 0)
                     {
                         ModelsManager.InsertLogOut(ModelsManager.GetLogMessage(LANNOFENConstants.lgUpdateMetricListInPeriod + " | "
                             + FChangeMetricListInPeriod.MounthName + " | " + FChangeMetricListInPeriod.YearName, (int)TypeMessage_Log.Error),

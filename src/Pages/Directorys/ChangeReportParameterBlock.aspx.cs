@@ -198,16 +198,16 @@ namespace LANNOFEN.Pages.Directorys
                         if (CheckedReportsParameterLine.ReportIsCheckRegion)
                         {
                             // Если проверка филиалом пройдена, то отобразить сколько филиалов осталось
-                            List<RegionLine> lRegionLine = ModelsManager.GetReportUnBlockRegionList(CheckedReportsParameterLine.ReportParameterID);
+                            List<RegionLine> lRegionList = ModelsManager.GetReportUnBlockRegionList(CheckedReportsParameterLine.ReportParameterID);
                             // Every region name is prefixed with ", ". For regions A and B, the
                             // text becomes ", A, B", and Remove(0, 1) then leaves " A, B", keeping
                             // a leading space.
-                            if (lRegionLine.Count > 0)
+                            if (lRegionList.Count > 0)
                             {
                                 lSt = "";
-                                foreach (RegionLine lonerg in lRegionLine)
+                                foreach (RegionLine lRegionLine in lRegionList)
                                 {
-                                    lSt = lSt + ", " + lonerg.RegionName;
+                                    lSt = lSt + ", " + lRegionLine.RegionName;
                                 }
                                 if (lSt.Length > 0)
                                 {
