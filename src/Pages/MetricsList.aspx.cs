@@ -537,7 +537,6 @@ namespace LANNOFEN.Pages
 
                 if (UpdateInDataBase(LMetricData, LFactDataLine, LNameProperty, LNewValue))
                 {
-                    LResponseStr = "";
                     LResponseStr = AMetricID.ToString() + "~" + LNameProperty + LRegionID.ToString() + "~" + LNewValue.ToString();
                     if (LDinamicMetricFunctionList != null)
                     {
@@ -606,8 +605,7 @@ namespace LANNOFEN.Pages
         {
             Type type = obj.GetType();
             PropertyInfo myPropertyInfo = type.GetProperty(ANameProperty + AIndexProperty);
-            object val = myPropertyInfo.GetValue(obj, null);
-            return val;
+            return myPropertyInfo.GetValue(obj, null);
         }
 
         public static void SetObjProperty(object obj, string ANameProperty, string AIndexProperty, double? AValue)

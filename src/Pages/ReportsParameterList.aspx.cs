@@ -382,7 +382,7 @@ namespace LANNOFEN.Pages
 
             // The three checkboxes are passed in this fixed order: economist, branch, then region
             // block filter.
-            return ModelsManager.GetReportsParameterListByUserIDAndBlock(lAuthenticationUser.ID, (bool)cbWithOutEconomicBlock.Checked, (bool)cbWithOutFilialBlock.Checked, (bool)cbWithOutRegionBlock.Checked);
+            return ModelsManager.GetReportsParameterListByUserIDAndBlock(lAuthenticationUser.ID, cbWithOutEconomicBlock.Checked, cbWithOutFilialBlock.Checked, cbWithOutRegionBlock.Checked);
         }
 
         protected void PrepearGridData()

@@ -296,9 +296,6 @@ namespace LANNOFEN.Pages.Directorys
                 lIsOk = false;
             }
 
-            int lMetricListInPeriodID = FChangeMetricFunctionInPeriodBase.ID;
-            int lCalcMetricID = FChangeMetricFunctionInPeriodBase.CalcMetricID;
-
             if (lIsOk)
             {
                 // Reset so that an exception thrown by the update counts as a failure and gets the

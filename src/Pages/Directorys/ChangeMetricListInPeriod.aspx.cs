@@ -98,9 +98,9 @@ namespace LANNOFEN.Pages.Directorys
                     int actmount = actdate.Month;
                     int lYear = actdate.Year;
                     ddlMounth.SelectedValue = actmount.ToString();
-                    // Find returns null when the current year is not in the list, and the cast
-                    // then fails. The catch falls back to the set's own month and year values.
-                    ddlYear.SelectedValue = ((LANNOFEN.Models.YearLine)(YearList.Find(delegate(LANNOFEN.Models.YearLine Item) { return Item.YearName == lYear.ToString(); }))).YearID.ToString();
+                    // Find returns null when the current year is not in the list, and reading its
+                    // YearID then fails. The catch falls back to the set's own month and year values.
+                    ddlYear.SelectedValue = YearList.Find(delegate(LANNOFEN.Models.YearLine Item) { return Item.YearName == lYear.ToString(); }).YearID.ToString();
                 }
                 catch
                 {
