@@ -16,8 +16,6 @@ namespace LANNOFEN.Models
 
         #endregion
 
-        //----10
-
         #region Конструкторы
 
         public MounthLine(int AID, string AMounthName)

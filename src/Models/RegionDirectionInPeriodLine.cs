@@ -23,8 +23,6 @@ namespace LANNOFEN.Models
 
         #endregion
 
-		//----40
-
 		#region Конструкторы
 
 		public RegionDirectionInPeriodLine(int AID, int ADepPerInclRegID, int ARegionID,
@@ -63,8 +61,6 @@ namespace LANNOFEN.Models
 		}
 
         #endregion
-
-		//----50
 
 		#region Методы
 

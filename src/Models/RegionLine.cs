@@ -22,8 +22,6 @@ namespace LANNOFEN.Models
 
         #endregion
 
-        //----40
-
         #region Конструкторы
 
         public RegionLine(int AID, string AName, string ACode, string ASort, long AUserFlag)
@@ -58,8 +56,6 @@ namespace LANNOFEN.Models
         }
 
         #endregion
-
-        //----60
 
         #region Методы
 

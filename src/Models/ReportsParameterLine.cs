@@ -46,8 +46,6 @@ namespace LANNOFEN.Models
 
         #endregion
 
-        //----40
-
         #region Конструкторы
 
         public ReportsParameterLine(int AReportParameterID, int AMonthID, string AMonthName, int AYearID,
@@ -128,8 +126,6 @@ namespace LANNOFEN.Models
         }
 
         #endregion
-
-        //----50
 
         #region Методы
 

@@ -15,8 +15,6 @@ namespace LANNOFEN.Models
         public string TypeReportName { get; private set; }
         #endregion
 
-        //----20
-
         #region Конструкторы
 
         public TypeLine(int AID, string AViewType, string ATypeReportName)

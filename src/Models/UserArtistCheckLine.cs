@@ -34,8 +34,6 @@ namespace LANNOFEN.Models
 
         #endregion
 
-        //----40
-
         #region Конструкторы
 
         public UserArtistCheckLine(int ARegionID, int AUserID, int? AArtistRegionID,
@@ -85,8 +83,6 @@ namespace LANNOFEN.Models
             SetFlagFields();// Обновление флагов
         }
         #endregion
-
-        //----90
 
         #region Методы
 

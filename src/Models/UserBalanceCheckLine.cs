@@ -35,8 +35,6 @@ namespace LANNOFEN.Models
 
         #endregion
 
-        //----40
-
         #region Конструкторы
 
         public UserBalanceCheckLine(int ARegionID, int AUserID, int? ABalanceRegionID,
@@ -83,8 +81,6 @@ namespace LANNOFEN.Models
             SetFlagFields();// Обновление флагов
         }
         #endregion
-
-        //----90
 
         #region Методы
 

@@ -14,8 +14,6 @@ namespace LANNOFEN.Models
         public string YearName { get; private set; }
         #endregion
 
-        //----20
-
         #region Конструкторы
 
         public YearLine(int AID, string AYearName)
