@@ -1,4 +1,4 @@
-<%@ Page Title="Показатель" Language="C#" MasterPageFile="~/Pages/MasterPage.Master" AutoEventWireup="true" CodeBehind="ChangeMetricList.aspx.cs" Inherits="LANNOFEN.Pages.Directorys.ChangeMetricList" %>
+<%@ Page Title="Показатель" Language="C#" MasterPageFile="~/Pages/MasterPage.Master" AutoEventWireup="true" CodeBehind="ChangeMetric.aspx.cs" Inherits="LANNOFEN.Pages.Directorys.ChangeMetricList" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceTitle" runat="server">
     <asp:Label ID="lblTitlePage" runat="server" Text="Показатель" CssClass="lblChangeUser" />
 </asp:Content>
