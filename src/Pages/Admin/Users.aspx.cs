@@ -289,7 +289,6 @@ namespace LANNOFEN.Pages.Admin
         protected void GridViewUsersList_RowDeleting(object sender, GridViewDeleteEventArgs e)
         {
             GridView lGridView = (GridView)sender;
-            TableCell lTableCell = lGridView.Rows[e.RowIndex].Cells[0];
 
             // переключаем признак блокировки (удаления) пользователя
             int lUserID = (int)lGridView.DataKeys[e.RowIndex].Value;
