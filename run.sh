@@ -56,7 +56,7 @@ start() {
   echo $! >"$RUN/reportserver.pid"
   fastcgi-mono-server4 /applications=/:"$ROOT/src" /socket=tcp:127.0.0.1:$FCGI_PORT >"$RUN/fastcgi.log" 2>&1 &
   echo $! >"$RUN/fastcgi.pid"
-  sed -e "s#@RUN@#$RUN#g; s#@ROOT@#$ROOT/src#g; s#@HTTP_PORT@#$HTTP_PORT#; s#@FCGI_PORT@#$FCGI_PORT#" host/nginx.conf >"$RUN/nginx.conf"
+  sed -e "s#@USER@#$(id -un) $(id -gn)#; s#@RUN@#$RUN#g; s#@ROOT@#$ROOT/src#g; s#@HTTP_PORT@#$HTTP_PORT#; s#@FCGI_PORT@#$FCGI_PORT#" host/nginx.conf >"$RUN/nginx.conf"
   nginx -c "$RUN/nginx.conf" >"$RUN/nginx.out" 2>&1 &
   wait_port $TDS_PORT; wait_port $REPORT_PORT; wait_port $FCGI_PORT; wait_port $HTTP_PORT
   echo "LANNOFEN: http://127.0.0.1:$HTTP_PORT/Pages/Login.aspx"
